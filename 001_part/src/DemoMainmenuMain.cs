@@ -90,6 +90,7 @@ public class DemoMainmenuMain : MonoBehaviour
 			if (Moving == false) {
 				CheckTouch ();
 			}
+			RunDemoShowTouch ();
 			break;
 		case 1: // do nothing wait change screen;
 			break;

@@ -35,6 +35,7 @@ public class DemoMusicControl : MonoBehaviour
         SpeakEccectFlow =0;
         stop_play();
         listview = Game.obj("Music screen").GetComponent<DemoMusicListView>();
+        vDemoPlayMp3WithBeatDetection = Game.obj("Music screen").GetComponent<DemoPlayMp3WithBeatDetection>();
         Game.obj("Music screen/music list bg").transform.localPosition =new Vector3(2000f,0f,290f);
         SongListMode =false;
 		set_volume(0.5f);
@@ -229,7 +230,7 @@ public class DemoMusicControl : MonoBehaviour
 				return;
 			}
 			
-            if( DemoVar.DEBUG_MODE)
+            if( !DemoVar.DEBUG_MODE)
             {
                 SongNumber = plugins.GetSongNumber();
                 if (SongNumber != 0)
@@ -363,6 +364,7 @@ public class DemoMusicControl : MonoBehaviour
     void MusicOnScreen()
     {
 		music_on = true;
+		if( GetComponent<MusicEffectBarAction>() == null ) gameObject.AddComponent("MusicEffectBarAction");
         demo_send_command.send2(0x3385);
 		v2d.ChangeSp( Game.obj("Music screen/music icon 02"),"music_btn_pause" );
     }

@@ -45,6 +45,7 @@ public static int flow = 0;
 	void Update(){
 		switch(flow){
 			case 0:
+				if(DemoMusicControl.music_on) flow = 1;
 				break;
 			case 1:
 				Line01ActinFlow=0;
@@ -57,6 +58,7 @@ public static int flow = 0;
 				RunLine02Action();
 				RunLine03Action();
 
+				if(Line01ActinFlow == 3 && Line02ActinFlow == 3 && Line03ActinFlow == 3) flow = 1;
 				break;
 				case 3:
 				break;

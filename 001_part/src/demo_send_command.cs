@@ -166,6 +166,7 @@ public class demo_send_command : MonoBehaviour {
 	}
 public	static void SendOpenCommand()
 	{
+		plugins.write_open_command();
 	}
 	//---清除command---//
 	public static void ClearCommand()

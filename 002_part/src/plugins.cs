@@ -11,6 +11,7 @@ public class plugins
     }
     public static void startBT()
     {
+        init();
 
     }
 
@@ -19,9 +20,9 @@ public class plugins
 
     }
 
-    public static bool get_BT_connected()
+    public static bool BT_connected
     {
-        return JavaObject.Call<bool>("get_BT_connected");
+        get { return JavaObject.Call<bool>("get_BT_connected"); }
     }
 
     public static void StartComWireLite()
@@ -44,14 +45,14 @@ public class plugins
         JavaObject.Call("init_sensor");
     }
 
-    public static float get_GX()
+    public static float GX
     {
-        return JavaObject.Call<float>("get_GX");
+        get { return JavaObject.Call<float>("get_GX"); }
     }
 
-    public static float get_GY()
+    public static float GY
     {
-        return JavaObject.Call<float>("get_GY");
+        get { return JavaObject.Call<float>("get_GY"); }
     }
 
     public static float get_GZ()
