@@ -134,3 +134,175 @@ public class JobTests
 		Assert.Contains("sprite recoder_btn_addvoice", App.Shown(o, Slot + "2", 4));
 	}
 }
+
+public class MoreJobTests
+{
+	const string Icon = JobTests.Icon;
+
+	[Fact]
+	public void FacesSendTheirCommandAndPlayTheirSoundOrTheSlotsVoice()
+	{
+		string o = App.Run(JobTests.ToRecord + "tap " + JobTests.Slot + "3\ntap Record screen/Record btn record\nwait 1\ntap Record screen/Record btn record\nwait 4.2\n"
+			+ "tap Record screen/Record BackMenu\nwait 3\nscreen 0\nwait 3\n"
+			+ "tap FaceControl/face icon face01\nshow sound/sound face01\nshow FaceControl/face icon face01\n"
+			+ "tap FaceControl/face icon face03\nwait 0.1\nshow Main Camera\nshow FaceControl/face icon face01\nshow FaceControl/face icon face center\nwait 1\n");
+		Assert.Contains("sound sound face01 playing", App.Shown(o, "sound/sound face01"));
+		Assert.Contains("alpha 1 ", App.Shown(o, "FaceControl/face icon face01", 0));
+		Assert.Contains("PlayWavFromDevice sound RecordFace03 playing", App.Shown(o, "Main Camera"));
+		Assert.Contains("alpha 0.3", App.Shown(o, "FaceControl/face icon face01", 1));
+		Assert.Contains("sprite face03", App.Shown(o, "FaceControl/face icon face center"));
+		string[] robot = App.Robot(o);
+		Assert.Equal(2, robot.Count(c => c == "0x3A80"));
+		Assert.Equal(2, robot.Count(c => c == "0x3D80"));
+	}
+
+	[Fact]
+	public void SleepSwitchSendsSleepThenWake()
+	{
+		string o = App.Run(App.Linked + "tap Sleep switch touch\nwait 0.5\nshow Sleep group/Sleep switch button\ntap Sleep switch touch\nwait 0.5\nshow Sleep group/Sleep switch button\n");
+		Assert.Equal(new[] { "B80", "B80", "B80", "B80", "A80", "A80" }, App.Robot(o).Where(c => c.EndsWith("B80") || c.EndsWith("A80")).Select(c => c.Substring(3)));
+		Assert.Contains("position (-392.0, 354.0, 991.0)", App.Shown(o, "Sleep group/Sleep switch button", 0));
+		Assert.Contains("position (-437.0, 354.0, 991.0)", App.Shown(o, "Sleep group/Sleep switch button", 1));
+	}
+
+	public const string ToMusic = App.Linked + "down " + Icon + "1 512 384\nmove 0 700 384\nup 0\nwait 2\ndown " + Icon + "6 512 384\nmove 0 700 384\nup 0\nwait 2\n"
+		+ "down " + Icon + "5 512 384\nmove 0 700 384\nup 0\nwait 2\ntap " + Icon + "4\nwait 1\n";
+
+	[Fact]
+	public void MusicPlaysPausesTurnsPicksAndSetsTheVolume()
+	{
+		string bars = string.Concat(Enumerable.Repeat("wait 0.1\nshow Music screen/music valume effect 01\n", 5));
+		string o = App.Run(ToMusic + "tap Music screen/music icon 02\n" + bars + "tap Music screen/music icon 03\ntap Music screen/music icon 01\n"
+			+ "tap Music screen/music touch song list\npick 2\nwait 1\ntap Music screen/music icon 02\nwait 1\nshow Music screen/music valume effect 01\n"
+			+ "down Music screen/music valume ball 512 200\nmove 0 687 200\nup 0\ntap Music screen/music icon 02\n" + bars,
+			new[] { "a.mp3", "b.mp3", "c.mp3" });
+		string[] music = o.Split('\n').Where(l => l.StartsWith("music ")).Select(l => l.TrimEnd()).ToArray();
+		Assert.Equal(new[] { "music volume 0.5", "music play 0 a.mp3", "music play 1 b.mp3", "music play 0 a.mp3", "music play 2 c.mp3", "music pause", "music volume 0.75", "music resume" }, music);
+		// the bars run while music plays, rest when it stops, and run again on the next play
+		Assert.Contains(Enumerable.Range(0, 5), i => !App.Shown(o, "Music screen/music valume effect 01", i).Contains("(80.0, 99.0"));
+		Assert.Contains("(80.0, 99.0", App.Shown(o, "Music screen/music valume effect 01", 5));
+		Assert.Contains(Enumerable.Range(6, 5), i => !App.Shown(o, "Music screen/music valume effect 01", i).Contains("(80.0, 99.0"));
+		string[] robot = App.Robot(o).Where(c => c.StartsWith("0x33") && c != "0x3300").ToArray();
+		Assert.Equal(new[] { "0x3385", "0x3385", "0x33A1", "0x33A1", "0x33A2", "0x33A2", "0x33A1", "0x33A1", "0x3385", "0x3385", "0x338A", "0x338A" }, robot.Take(12));
+	}
+
+	[Fact]
+	public void MusicWithNoSongsDoesNothing()
+	{
+		string o = App.Run(ToMusic + "tap Music screen/music icon 02\nwait 1\nshow Music screen/music icon 02\n");
+		Assert.DoesNotContain("music play", o);
+		Assert.DoesNotContain("0x3385", o);
+		Assert.Contains("sprite music_btn_play", App.Shown(o, "Music screen/music icon 02"));
+	}
+
+	[Fact]
+	public void DjPlaysThePickedSongAndWaitsWhenItsFileIsGone()
+	{
+		string o = App.Run(App.Linked + "down " + Icon + "1 512 384\nmove 0 700 384\nup 0\nwait 2\ntap " + Icon + "6\nwait 3\n"
+			+ "tap Music screen/music touch song list\npick 1\nwait 1\nshow Dj Screen\n"
+			+ "tap Music screen/music touch song list\npick 2\nwait 1\nshow Dj Screen\nshow Music screen/music list bg\n"
+			+ "tap Music screen/music touch song list\npick 0\nwait 1\nshow Dj Screen\ntap Dj Screen/Dj Screen BackMenu\nwait 3\nshow Dj Screen\n",
+			new[] { "a.mp3", "b.mp3" }, MissingSong(App.NewFolder()));
+		Assert.Contains(" sound b playing", App.Shown(o, "Dj Screen", 0));
+		Assert.DoesNotContain("playing", App.Shown(o, "Dj Screen", 1));
+		Assert.Contains("position (2000.0, 0.0, 290.0)", App.Shown(o, "Music screen/music list bg"));
+		Assert.Contains(" sound a playing", App.Shown(o, "Dj Screen", 2));
+		Assert.Contains("scripts DemoMainmenuMain", App.Shown(o, "Dj Screen", 3));
+		Assert.DoesNotContain("playing", App.Shown(o, "Dj Screen", 3));
+	}
+
+	// c.mp3 is listed but its file is gone
+	static string MissingSong(string folder)
+	{
+		File.CreateSymbolicLink(Path.Combine(folder, "music", "c.mp3"), Path.Combine(folder, "gone.mp3"));
+		return folder;
+	}
+}
+
+public class LastJobTests
+{
+	const string Icon = JobTests.Icon;
+	public const string ToRoute = App.Linked + "down " + Icon + "1 512 384\nmove 0 300 384\nup 0\nwait 2\ntap " + Icon + "2\nwait 3\n";
+
+	[Fact]
+	public void RouteRobotFollowsTheDrawnPath()
+	{
+		string o = App.Run(ToRoute + "down Control 05 screen/Control 05 map 300 200\nmove 0 300 300\nmove 0 400 300\nup 0\nwait 1.1\n"
+			+ "show Control 05 screen/Control 05 robot\nwait 8\nshow Control 05 screen/Control 05 robot\n"
+			+ "tap Control 05 screen/Control 05 BackMenu\nwait 3\nshow Main Camera\n");
+		Assert.Contains("position (-212.0, -184.0, 400.0) angles (0.0, 180.0, 180.0)", App.Shown(o, "Control 05 screen/Control 05 robot", 0));
+		string[] robot = App.Robot(o).Where(c => c.StartsWith("0x66")).ToArray();
+		Assert.Equal(new[] { "0x6600", "0x6600", "0x6610", "0x6610", "0x661B", "0x661B" }, robot.Take(6));
+		Assert.Equal("0x6600", robot.Last());
+		Assert.Contains("position (2000.0, 0.0, 990.0)", App.Shown(o, "Control 05 screen/Control 05 robot", 1));
+		Assert.Contains("DemoMainmenuMain", App.Shown(o, "Main Camera"));
+	}
+
+	[Fact]
+	public void AutoRouteMovesTheRobotIconAtRandom()
+	{
+		string o = App.Run(App.Linked + "screen 1\nwait 2.5\nshow Control 05 screen/Control 05 robot\nwait 8\nshow Control 05 screen/Control 05 robot\n"
+			+ "tap Control 05 screen/Control 05 BackMenu\nwait 3\nshow Main Camera\n");
+		Assert.Contains("position (0.0, 0.0, 0.0) angles (0.0, 0.0, 0.0)", App.Shown(o, "Control 05 screen/Control 05 robot", 0));
+		Assert.DoesNotContain("position (0.0, 0.0, 0.0) angles (0.0, 0.0, 0.0)", App.Shown(o, "Control 05 screen/Control 05 robot", 1));
+		string[] moves = App.Robot(o).Select(c => c.Substring(3)).Where(c => c != "500" && c != "AAA").ToArray();
+		Assert.Contains(moves, c => c == "180" || c == "380" || c == "480");
+		Assert.Equal(new[] { "980", "980", "980", "980" }, moves.Skip(moves.Length - 4));
+		Assert.Contains("DemoMainmenuMain", App.Shown(o, "Main Camera"));
+	}
+
+	[Fact]
+	public void KeepAliveOpensEveryFiveSecondsOnceLinked()
+	{
+		string o = App.Run("wait 12.5\n");
+		Assert.DoesNotContain("robot open", o);
+		o = App.Run("wait 35\n");
+		Assert.Equal(4, App.Count(o, "robot open"));
+	}
+
+	[Fact]
+	public void ScreenHelpersPlaceFadeAndSpin()
+	{
+		string o = App.Run("wait 2\nshow Main Camera\nwait 1\nshow Main Camera\nshow Music screen/music load\nwait 1\nshow Music screen/music load\n"
+			+ "show Control 01 screen/Control 01 BackMenu\nshow Mainmenu screen/info icon\n");
+		Assert.Contains("FadeIn", App.Shown(o, "Main Camera", 0));
+		Assert.DoesNotContain("DemoMainmenuMain", App.Shown(o, "Main Camera", 0));
+		Assert.Contains("DemoMainmenuMain", App.Shown(o, "Main Camera", 1));
+		Assert.DoesNotContain("FadeIn", App.Shown(o, "Main Camera", 1));
+		Assert.Contains("angles (0.0, 0.0, 300.0)", App.Shown(o, "Music screen/music load", 0));
+		Assert.Contains("angles (0.0, 0.0, 40.0)", App.Shown(o, "Music screen/music load", 1));
+		Assert.Contains("position (-422.0, 325.0, 900.0)", App.Shown(o, "Control 01 screen/Control 01 BackMenu"));
+		Assert.Contains("position (-432.0, 0.0, 0.0)", App.Shown(o, "Mainmenu screen/info icon"));
+	}
+
+	[Fact]
+	public void FadeOutFadesThenAsksForItsLevel()
+	{
+		GameObject.Find("FadeOut test").AddComponent<FadeOut>().setScreenNum(3);
+		for (int i = 0; i < 2.5f * Engine.FramesPerSecond; i++) Engine.Frame();
+		Assert.Equal(-1, Application.loadedLevel);
+		for (int i = 0; i < 0.5f * Engine.FramesPerSecond; i++) Engine.Frame();
+		Assert.Equal(3, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void RobibotBuildBrandsTheTitles()
+	{
+		string o = App.Run("wait 0.1\nshow Dj Screen/title\nshow Record screen/title\n", null, null, app => app.GetType("DemoVar").GetField("APP_Type").SetValue(null, 1));
+		Assert.Contains("scale (60.0, 60.0, 60.0) sprite Robibot title", App.Shown(o, "Dj Screen/title"));
+		Assert.Contains("sprite Robibot title", App.Shown(o, "Record screen/title"));
+	}
+
+	[Fact]
+	public void BeatDetectionModePlaysTheSongInTheApp()
+	{
+		string o = App.Run(MoreJobTests.ToMusic + "tap Music screen/music icon 02\nwait 0.5\nshow Music screen\ntap Music screen/music icon 03\nwait 0.5\nshow Music screen\n"
+			+ "tap Music screen/music icon 02\nshow Music screen\n",
+			new[] { "a.mp3", "b.mp3" }, null, app => app.GetType("DemoMusicControl").GetField("BEAT_DETECTION_MODE").SetValue(null, true));
+		Assert.DoesNotContain("music play", o);
+		Assert.Contains("sound a playing", App.Shown(o, "Music screen", 0));
+		Assert.Contains("sound b playing", App.Shown(o, "Music screen", 1));
+		Assert.Contains("sound b stopped", App.Shown(o, "Music screen", 2));
+		Assert.Equal(new[] { "0x33A1", "0x33A1", "0x3385", "0x3385" }, App.Robot(o).Where(c => c.StartsWith("0x33") && c != "0x3300").Take(4));
+	}
+}
