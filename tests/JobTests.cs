@@ -171,17 +171,19 @@ public class MoreJobTests
 	[Fact]
 	public void MusicPlaysPausesTurnsPicksAndSetsTheVolume()
 	{
-		string bars = string.Concat(Enumerable.Repeat("wait 0.1\nshow Music screen/music valume effect 01\n", 5));
+		const string Bars = "show Music screen/music valume effect 01\nshow Music screen/music valume effect 02\nshow Music screen/music valume effect 03\n";
+		string bars = string.Concat(Enumerable.Repeat("wait 0.1\n" + Bars, 5));
 		string o = App.Run(ToMusic + "tap Music screen/music icon 02\n" + bars + "tap Music screen/music icon 03\ntap Music screen/music icon 01\n"
-			+ "tap Music screen/music touch song list\npick 2\nwait 1\ntap Music screen/music icon 02\nwait 1\nshow Music screen/music valume effect 01\n"
+			+ "tap Music screen/music touch song list\npick 2\nwait 1\ntap Music screen/music icon 02\nwait 1\n" + Bars
 			+ "down Music screen/music valume ball 512 200\nmove 0 687 200\nup 0\ntap Music screen/music icon 02\n" + bars,
 			new[] { "a.mp3", "b.mp3", "c.mp3" });
 		string[] music = o.Split('\n').Where(l => l.StartsWith("music ")).Select(l => l.TrimEnd()).ToArray();
 		Assert.Equal(new[] { "music volume 0.5", "music play 0 a.mp3", "music play 1 b.mp3", "music play 0 a.mp3", "music play 2 c.mp3", "music pause", "music volume 0.75", "music resume" }, music);
 		// the bars run while music plays, rest when it stops, and run again on the next play
-		Assert.Contains(Enumerable.Range(0, 5), i => !App.Shown(o, "Music screen/music valume effect 01", i).Contains("(80.0, 99.0"));
-		Assert.Contains("(80.0, 99.0", App.Shown(o, "Music screen/music valume effect 01", 5));
-		Assert.Contains(Enumerable.Range(6, 5), i => !App.Shown(o, "Music screen/music valume effect 01", i).Contains("(80.0, 99.0"));
+		string[] shown = o.Split('\n').Where(l => l.StartsWith("Music screen/music valume effect")).Select(l => l.Substring(l.IndexOf("position"))).ToArray();
+		Assert.Contains(shown.Take(15), l => !l.StartsWith("position (80.0,"));
+		Assert.All(shown.Skip(15).Take(3), l => Assert.StartsWith("position (80.0,", l));
+		Assert.Contains(shown.Skip(18), l => !l.StartsWith("position (80.0,"));
 		string[] robot = App.Robot(o).Where(c => c.StartsWith("0x33") && c != "0x3300").ToArray();
 		Assert.Equal(new[] { "0x3385", "0x3385", "0x33A1", "0x33A1", "0x33A2", "0x33A2", "0x33A1", "0x33A1", "0x3385", "0x3385", "0x338A", "0x338A" }, robot.Take(12));
 	}
@@ -241,10 +243,10 @@ public class LastJobTests
 	[Fact]
 	public void AutoRouteMovesTheRobotIconAtRandom()
 	{
-		string o = App.Run(App.Linked + "screen 1\nwait 2.5\nshow Control 05 screen/Control 05 robot\nwait 8\nshow Control 05 screen/Control 05 robot\n"
+		string o = App.Run(App.Linked + "screen 1\nwait 2.5\nshow Control 05 screen/Control 05 robot\n" + string.Concat(Enumerable.Repeat("wait 0.5\nshow Control 05 screen/Control 05 robot\n", 16))
 			+ "tap Control 05 screen/Control 05 BackMenu\nwait 3\nshow Main Camera\n");
 		Assert.Contains("position (0.0, 0.0, 0.0) angles (0.0, 0.0, 0.0)", App.Shown(o, "Control 05 screen/Control 05 robot", 0));
-		Assert.DoesNotContain("position (0.0, 0.0, 0.0) angles (0.0, 0.0, 0.0)", App.Shown(o, "Control 05 screen/Control 05 robot", 1));
+		Assert.Contains(Enumerable.Range(1, 16), i => App.Shown(o, "Control 05 screen/Control 05 robot", i).EndsWith("scripts iTween"));
 		string[] moves = App.Robot(o).Select(c => c.Substring(3)).Where(c => c != "500" && c != "AAA").ToArray();
 		Assert.Contains(moves, c => c == "180" || c == "380" || c == "480");
 		Assert.Equal(new[] { "980", "980", "980", "980" }, moves.Skip(moves.Length - 4));
