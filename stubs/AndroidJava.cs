@@ -48,15 +48,8 @@ public class Phone : UnityEngine.AndroidJavaObject
 	public bool get_BT_connected() { return BtConnected; }
 	public void StartComWireLite() { }
 
-	public void write(int tab)
-	{
-		if (BtConnected) Console.WriteLine("robot 0x" + tab.ToString("X4"));
-	}
-
-	public void write_open_command()
-	{
-		if (BtConnected) Console.WriteLine("robot open");
-	}
+	public void write(int tab) { Console.WriteLine("robot 0x" + tab.ToString("X4")); }
+	public void write_open_command() { Console.WriteLine("robot open"); }
 
 	public void init_sensor() { }
 	public void destroy_sensor() { }

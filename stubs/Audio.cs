@@ -87,7 +87,6 @@ namespace UnityEngine
 	public static class Microphone
 	{
 		static AudioClip recording;
-		static bool looping;
 		static float startTime;
 
 		public static string[] devices = { "Microphone" };
@@ -97,7 +96,6 @@ namespace UnityEngine
 			recording = new AudioClip { channels = 1, frequency = frequency, samples = lengthSec * frequency, length = lengthSec };
 			recording.name = "Microphone";
 			recording.data = new float[recording.samples];
-			looping = loop;
 			startTime = Time.time;
 			return recording;
 		}
@@ -106,7 +104,7 @@ namespace UnityEngine
 
 		public static bool IsRecording(string deviceName)
 		{
-			return recording != null && (looping || Heard() < recording.samples);
+			return recording != null && Heard() < recording.samples;
 		}
 
 		public static int GetPosition(string deviceName)

@@ -285,13 +285,13 @@ namespace UnityEngine
 
 		public Ray ScreenPointToRay(Vector3 p)
 		{
-			return new Ray { origin = ScreenToWorldPoint(p), direction = new Vector3(0f, 0f, 1f), screen = p };
+			return new Ray { origin = ScreenToWorldPoint(p), screen = p };
 		}
 	}
 
 	public struct Ray
 	{
-		public Vector3 origin, direction;
+		public Vector3 origin;
 		internal Vector3 screen;
 	}
 
@@ -357,10 +357,8 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		internal Vector3[] positions = new Vector3[0];
-		internal Color startColor, endColor;
-		internal float startWidth, endWidth;
-		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
-		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
+		public void SetColors(Color start, Color end) { }
+		public void SetWidth(float start, float end) { }
 		public void SetVertexCount(int count) { Array.Resize(ref positions, count); }
 		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
 	}
