@@ -105,7 +105,6 @@ namespace UnityEngine
 				Transform t = list.Find(c => c.gameObject.name == n);
 				if (t == null) {
 					go = new GameObject(n);
-					go.transform.parent = parent;
 					list.Add(go.transform);
 					go.AddComponent<Renderer>();
 					go.AddComponent<Collider>();
@@ -165,7 +164,6 @@ namespace UnityEngine
 	public class Transform
 	{
 		internal GameObject gameObject;
-		internal Transform parent;
 		internal readonly List<Transform> children = new List<Transform>();
 		Vector3 angles;
 

@@ -66,6 +66,12 @@ public static class App
 		return output.Split('\n').Where(l => l.StartsWith(path + ": ")).ElementAt(n);
 	}
 
+	// each run of equal commands once
+	public static string[] Changes(string[] commands)
+	{
+		return commands.Where((c, i) => i == 0 || c != commands[i - 1]).ToArray();
+	}
+
 	public static string[] Robot(string output)
 	{
 		return output.Split('\n').Where(l => l.StartsWith("robot 0x")).Select(l => l.Substring(6).TrimEnd()).ToArray();

@@ -103,12 +103,12 @@ public class JobTests
 			+ "move 1 872 200\nwait 0.5\nup 0\nup 1\nwait 0.5\ntap Control 04 screen/Control 04 icon 03\nwait 3\nshow Main Camera\n");
 		Assert.Contains("position (-360.0, 65.0, 989.0)", App.Shown(o, "Control 04 screen/Control 04 left bar"));
 		string[] moves = App.Robot(o).Where(c => c != "0x5500" && c != "0xFF00").Select(c => c.Substring(3)).ToArray();
-		Assert.Equal(new[] { "980", "180", "980", "480", "980" }, moves.Where((c, i) => i == 0 || c != moves[i - 1]));
+		Assert.Equal(new[] { "980", "180", "980", "480", "980" }, App.Changes(moves));
 		Assert.Contains("DemoDirectionModeTouch", App.Shown(o, "Main Camera"));
 	}
 
 	// the menu's record icon, then the screen itself
-	public const string ToRecord = App.Linked + "down " + Icon + "1 512 384\nmove 0 700 384\nup 0\nwait 2\ndown " + Icon + "6 512 384\nmove 0 700 384\nup 0\nwait 2\ntap " + Icon + "5\nwait 3\n";
+	public static readonly string ToRecord = App.Linked + Swipe(1, false) + Swipe(6, false) + "tap " + Icon + "5\nwait 3\n";
 	public const string Slot = "Record screen/Record btn 0";
 
 	[Fact]
@@ -165,8 +165,7 @@ public class MoreJobTests
 		Assert.Contains("position (-437.0, 354.0, 991.0)", App.Shown(o, "Sleep group/Sleep switch button", 1));
 	}
 
-	public const string ToMusic = App.Linked + "down " + Icon + "1 512 384\nmove 0 700 384\nup 0\nwait 2\ndown " + Icon + "6 512 384\nmove 0 700 384\nup 0\nwait 2\n"
-		+ "down " + Icon + "5 512 384\nmove 0 700 384\nup 0\nwait 2\ntap " + Icon + "4\nwait 1\n";
+	public static readonly string ToMusic = App.Linked + JobTests.Swipe(1, false) + JobTests.Swipe(6, false) + JobTests.Swipe(5, false) + "tap " + Icon + "4\nwait 1\n";
 
 	[Fact]
 	public void MusicPlaysPausesTurnsPicksAndSetsTheVolume()
@@ -200,7 +199,7 @@ public class MoreJobTests
 	[Fact]
 	public void DjPlaysThePickedSongAndWaitsWhenItsFileIsGone()
 	{
-		string o = App.Run(App.Linked + "down " + Icon + "1 512 384\nmove 0 700 384\nup 0\nwait 2\ntap " + Icon + "6\nwait 3\n"
+		string o = App.Run(App.Linked + JobTests.Swipe(1, false) + "tap " + Icon + "6\nwait 3\n"
 			+ "tap Music screen/music touch song list\npick 1\nwait 1\nshow Dj Screen\n"
 			+ "tap Music screen/music touch song list\npick 2\nwait 1\nshow Dj Screen\nshow Music screen/music list bg\n"
 			+ "tap Music screen/music touch song list\npick 0\nwait 1\nshow Dj Screen\ntap Dj Screen/Dj Screen BackMenu\nwait 3\nshow Dj Screen\n",
@@ -224,7 +223,7 @@ public class MoreJobTests
 public class LastJobTests
 {
 	const string Icon = JobTests.Icon;
-	public const string ToRoute = App.Linked + "down " + Icon + "1 512 384\nmove 0 300 384\nup 0\nwait 2\ntap " + Icon + "2\nwait 3\n";
+	public static readonly string ToRoute = App.Linked + JobTests.Swipe(1, true) + "tap " + Icon + "2\nwait 3\n";
 
 	[Fact]
 	public void RouteRobotFollowsTheDrawnPath()

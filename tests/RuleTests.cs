@@ -75,11 +75,6 @@ public class ScreenRuleTests
 	const string Joystick = "down Control 01 screen/bg2 256 324\nmove 0 ";
 	const string ToDirection = App.Linked + "tap " + JobTests.Icon + "1\nwait 3\n";
 
-	static string[] Changes(string[] robot)
-	{
-		return robot.Where((c, i) => i == 0 || c != robot[i - 1]).ToArray();
-	}
-
 	[Fact]
 	public void JoystickCapsSpeedAtTheLimitAndBackwardTurnsAtTwo()
 	{
@@ -96,7 +91,7 @@ public class ScreenRuleTests
 		string folder = App.NewFolder();
 		string bar = "down Control 01 screen/Control 01 range btn 512 76\nmove 0 ";
 		string o = App.Run(ToDirection + bar + "900 76\nup 0\nwait 0.5\n" + bar + "100 76\nup 0\nwait 0.5\n" + bar + "472 76\nup 0\nwait 0.5\nshow Control 01 screen/Control 01 range btn\n", null, folder);
-		Assert.Equal(new[] { "0xFF00", "0xFF08", "0xFF80", "0xFF10" }, Changes(App.Robot(o).Where(c => c.StartsWith("0xFF")).ToArray()));
+		Assert.Equal(new[] { "0xFF00", "0xFF08", "0xFF80", "0xFF10" }, App.Changes(App.Robot(o).Where(c => c.StartsWith("0xFF")).ToArray()));
 		Assert.Contains("position (-29.0, -308.0, 990.0)", App.Shown(o, "Control 01 screen/Control 01 range btn"));
 		o = App.Run(ToDirection + "show Control 01 screen/Control 01 range btn\n", null, folder);
 		Assert.Equal(new[] { "0xFF10", "0xFF10" }, App.Robot(o).Where(c => c.StartsWith("0xFF")));
@@ -116,7 +111,7 @@ public class ScreenRuleTests
 		}
 		string o = App.Run(LastJobTests.ToRoute + path + "up 0\nwait 12\n");
 		Assert.Equal(new[] { "0x6600", "0x6610", "0x6619", "0x6610", "0x661B", "0x6610", "0x6611", "0x6610", "0x6613", "0x6610", "0x6600" },
-			Changes(App.Robot(o).Where(c => c.StartsWith("0x66")).ToArray()));
+			App.Changes(App.Robot(o).Where(c => c.StartsWith("0x66")).ToArray()));
 	}
 
 	[Fact]
@@ -134,7 +129,7 @@ public class ScreenRuleTests
 		string o = App.Run(App.Linked + "down " + icon + "1 512 384\nmove 0 352 384\nup 0\nwait 2\nshow Mainmenu screen/frame\n"
 			+ "down " + icon + "1 512 384\nmove 0 332 384\nup 0\nwait 2\n" + JobTests.Swipe(2, false) + JobTests.Swipe(1, false) + JobTests.Swipe(6, true));
 		Assert.Contains("angles (0.0, 0.0, 0.0)", App.Shown(o, "Mainmenu screen/frame"));
-		Assert.Equal(new[] { "0x5500", "0x6600", "0x5500", "0x8800", "0x5500" }, Changes(App.Robot(o).Where(c => c.EndsWith("00")).ToArray()));
+		Assert.Equal(new[] { "0x5500", "0x6600", "0x5500", "0x8800", "0x5500" }, App.Changes(App.Robot(o).Where(c => c.EndsWith("00")).ToArray()));
 	}
 
 	[Fact]

@@ -40,27 +40,28 @@ public class Game {
 	//---這個 frame 放開的手指 下面的物件---//
 	public static string get_touch()
 	{
-		foreach (Touch t in Input.touches) {
-			if (t.phase == TouchPhase.Ended) return hit_name(t.position);
-		}
-		if (Input.GetMouseButtonUp(0)) return hit_name(Input.mousePosition);
-		return string.Empty;
+		return touch_name(TouchPhase.Ended, Input.GetMouseButtonUp(0));
 	}
 
 	//---這個 frame 按下的手指 下面的物件---//
 	public static string get_touch_began()
 	{
-		foreach (Touch t in Input.touches) {
-			if (t.phase == TouchPhase.Began) return hit_name(t.position);
-		}
-		if (Input.GetMouseButtonDown(0)) return hit_name(Input.mousePosition);
-		return string.Empty;
+		return touch_name(TouchPhase.Began, Input.GetMouseButtonDown(0));
 	}
 
 	public static Vector3 get_touch_move()
 	{
 		if (Input.touchCount > 0) return Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
 		return Camera.main.ScreenToWorldPoint(Input.mousePosition);
+	}
+
+	static string touch_name(TouchPhase phase, bool mouse)
+	{
+		foreach (Touch t in Input.touches) {
+			if (t.phase == phase) return hit_name(t.position);
+		}
+		if (mouse) return hit_name(Input.mousePosition);
+		return string.Empty;
 	}
 
 	static string hit_name(Vector3 p)
