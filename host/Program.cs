@@ -71,6 +71,10 @@ while ((line = Console.ReadLine()) != null) {
 			Engine.Up((int)Number(rest));
 			Engine.Frame();
 			break;
+		case "cancel":
+			Engine.Cancel((int)Number(rest));
+			Engine.Frame();
+			break;
 		case "pick":
 			songList.Pick((int)Number(rest));
 			Engine.Frame();
@@ -114,6 +118,8 @@ static void Show(GameObject g, string path)
 		if (c is MonoBehaviour) scripts.Add(c.GetType().Name);
 		AudioSource a = c as AudioSource;
 		if (a != null) sound += " sound " + (a.clip == null ? "none" : a.clip.name) + (a.isPlaying ? " playing" : " stopped");
+		LineRenderer line = c as LineRenderer;
+		if (line != null) sound += " line " + string.Join(" ", Engine.PointsOf(line));
 	}
 	Console.WriteLine(path + ": position " + t.localPosition + " angles " + t.localEulerAngles + " scale " + t.localScale
 		+ " sprite " + (look.mainTexture == null ? "none" : look.mainTexture.name)

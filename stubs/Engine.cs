@@ -69,7 +69,7 @@ namespace UnityEngine
 				if (c is MonoBehaviour && behaviours.Remove((MonoBehaviour)c)) Send(c, "OnDestroy");
 			}
 
-			fingers.RemoveAll(f => f.phase == TouchPhase.Ended);
+			fingers.RemoveAll(f => f.phase == TouchPhase.Ended || f.phase == TouchPhase.Canceled);
 			foreach (Finger f in fingers) f.phase = TouchPhase.Stationary;
 		}
 
@@ -80,6 +80,7 @@ namespace UnityEngine
 		}
 
 		public static Component[] ComponentsOf(GameObject g) { return g.components.ToArray(); }
+		public static Vector3[] PointsOf(LineRenderer line) { return line.positions; }
 
 		// the touchscreen: a finger put down on an object at a screen point, moved, lifted
 		public static int Down(GameObject on, float x, float y)
@@ -98,6 +99,9 @@ namespace UnityEngine
 		}
 
 		public static void Up(int id) { Get(id).phase = TouchPhase.Ended; }
+
+		// the phone takes the touch away (a call comes in, too many fingers): it ends without a lift
+		public static void Cancel(int id) { Get(id).phase = TouchPhase.Canceled; }
 
 		static Finger Get(int id)
 		{
