@@ -78,6 +78,12 @@ public class JobTests
 		Assert.Contains("position (87.0, -308.0, 990.0)", App.Shown(o, "Control 01 screen/Control 01 range btn"));
 		Assert.Contains("sprite gsensor", App.Shown(o, "Control 01 screen/Control 01 direction type"));
 		Assert.Contains("DemoMainmenuMain", App.Shown(o, "Main Camera"));
+		// straight back shows the back arrow; a touch the phone cancels stops the robot as a lift does
+		o = App.Run(App.Linked + "tap " + Icon + "1\nwait 3\ndown Control 01 screen/bg2 256 324\nmove 0 256 164\nwait 1\nshow Control 01 screen/Control 01 Direction btn\n"
+			+ "cancel 0\nwait 1\nshow Control 01 screen/Control 01 Direction btn\n");
+		Assert.Contains("angles (0.0, 0.0, 180.0)", App.Shown(o, "Control 01 screen/Control 01 Direction btn", 0));
+		Assert.Equal(new[] { "0x55C0", "0x5500" }, App.Changes(App.Robot(o).Where(c => c.StartsWith("0x55")).ToArray()).Skip(1));
+		Assert.Contains("position (10000.0", App.Shown(o, "Control 01 screen/Control 01 Direction btn", 1));
 	}
 
 	[Fact]
@@ -100,10 +106,14 @@ public class JobTests
 		string o = App.Run(App.Linked + "screen 3\nwait 3\n"
 			+ "down Control 04 screen/Control 04 left bar 152 289\ndown Control 04 screen/Control 04 right bar 872 289\n"
 			+ "move 0 152 400\nmove 1 872 400\nwait 0.5\nshow Control 04 screen/Control 04 left bar\n"
-			+ "move 1 872 200\nwait 0.5\nup 0\nup 1\nwait 0.5\ntap Control 04 screen/Control 04 icon 03\nwait 3\nshow Main Camera\n");
+			+ "move 1 872 200\nwait 0.5\nup 0\nup 1\nwait 0.5\n"
+			+ "down Control 04 screen/Control 04 left bar 152 289\ndown Control 04 screen/Control 04 right bar 872 289\n"
+			+ "move 0 152 200\nmove 1 872 200\nwait 0.2\nmove 0 152 400\nmove 1 872 400\nwait 1\nup 0\nup 1\nwait 0.5\n"
+			+ "tap Control 04 screen/Control 04 icon 03\nwait 3\nshow Main Camera\n");
 		Assert.Contains("position (-360.0, 65.0, 989.0)", App.Shown(o, "Control 04 screen/Control 04 left bar"));
 		string[] moves = App.Robot(o).Where(c => c != "0x5500" && c != "0xFF00").Select(c => c.Substring(3)).ToArray();
-		Assert.Equal(new[] { "980", "180", "980", "480", "980" }, App.Changes(moves));
+		// both back, then forward before the back delay ends: the delayed back is not sent
+		Assert.Equal(new[] { "980", "180", "980", "480", "980", "180", "980" }, App.Changes(moves));
 		Assert.Contains("DemoDirectionModeTouch", App.Shown(o, "Main Camera"));
 	}
 
@@ -132,6 +142,12 @@ public class JobTests
 		Assert.Contains("position (10000.0", App.Shown(o, "Record screen/bg2", 1));
 		Assert.Contains("sprite recoder_btn_voice02", App.Shown(o, Slot + "2", 3));
 		Assert.Contains("sprite recoder_btn_addvoice", App.Shown(o, Slot + "2", 4));
+		// a phone with no microphone: the recording ends at once and the screen and the robot's commands go on
+		o = App.Run(ToRecord + "tap " + Slot + "2\ntap Record screen/Record btn record\nwait 1\ntap Record screen/Record screen BackMenu\nwait 3\nshow Main Camera\n",
+			null, null, app => app.GetType("UnityEngine.Microphone").GetField("devices").SetValue(null, new string[0]));
+		Assert.Contains("DemoMainmenuMain", App.Shown(o, "Main Camera"));
+		robot = App.Robot(o);
+		Assert.NotEmpty(robot.Skip(robot.ToList().LastIndexOf("0x4485") + 1));
 	}
 }
 
@@ -143,7 +159,7 @@ public class MoreJobTests
 	public void FacesSendTheirCommandAndPlayTheirSoundOrTheSlotsVoice()
 	{
 		string o = App.Run(JobTests.ToRecord + "tap " + JobTests.Slot + "3\ntap Record screen/Record btn record\nwait 1\ntap Record screen/Record btn record\nwait 4.2\n"
-			+ "tap Record screen/Record BackMenu\nwait 3\nscreen 0\nwait 3\n"
+			+ "tap Record screen/Record screen BackMenu\nwait 3\nscreen 0\nwait 3\n"
 			+ "tap FaceControl/face icon face01\nshow sound/sound face01\nshow FaceControl/face icon face01\n"
 			+ "tap FaceControl/face icon face03\nwait 0.1\nshow Main Camera\nshow FaceControl/face icon face01\nshow FaceControl/face icon face center\nwait 1\n");
 		Assert.Contains("sound sound face01 playing", App.Shown(o, "sound/sound face01"));
@@ -185,6 +201,9 @@ public class MoreJobTests
 		Assert.Contains(shown.Skip(18), l => !l.StartsWith("position (80.0,"));
 		string[] robot = App.Robot(o).Where(c => c.StartsWith("0x33") && c != "0x3300").ToArray();
 		Assert.Equal(new[] { "0x3385", "0x3385", "0x33A1", "0x33A1", "0x33A2", "0x33A2", "0x33A1", "0x33A1", "0x3385", "0x3385", "0x338A", "0x338A" }, robot.Take(12));
+		// the first song picked from the list, paused, plays on
+		o = App.Run(ToMusic + "tap Music screen/music touch song list\npick 1\nwait 1\ntap Music screen/music icon 02\ntap Music screen/music icon 02\n", new[] { "a.mp3", "b.mp3", "c.mp3" });
+		Assert.Equal(new[] { "music volume 0.5", "music play 1 b.mp3", "music pause", "music resume" }, o.Split('\n').Where(l => l.StartsWith("music ")).Select(l => l.TrimEnd()));
 	}
 
 	[Fact]
@@ -228,9 +247,11 @@ public class LastJobTests
 	[Fact]
 	public void RouteRobotFollowsTheDrawnPath()
 	{
-		string o = App.Run(ToRoute + "down Control 05 screen/Control 05 map 300 200\nmove 0 300 300\nmove 0 400 300\nup 0\nwait 1.1\n"
+		string o = App.Run(ToRoute + "down Control 05 screen/Control 05 map 300 200\nmove 0 300 300\nmove 0 400 300\nup 0\nshow Control 05 screen/Control 05 line\nwait 1.1\n"
 			+ "show Control 05 screen/Control 05 robot\nwait 8\nshow Control 05 screen/Control 05 robot\n"
 			+ "tap Control 05 screen/Control 05 BackMenu\nwait 3\nshow Main Camera\n");
+		Assert.EndsWith("line (-212.0, -184.0, 995.0) (-212.0, -84.0, 995.0) (-212.0, -184.0, 995.0) (-212.0, -84.0, 995.0) (-112.0, -84.0, 995.0) (-212.0, -84.0, 995.0) (-112.0, -84.0, 995.0)",
+			App.Shown(o, "Control 05 screen/Control 05 line").TrimEnd());
 		Assert.Contains("position (-212.0, -184.0, 400.0) angles (0.0, 180.0, 180.0)", App.Shown(o, "Control 05 screen/Control 05 robot", 0));
 		string[] robot = App.Robot(o).Where(c => c.StartsWith("0x66")).ToArray();
 		Assert.Equal(new[] { "0x6600", "0x6600", "0x6610", "0x6610", "0x661B", "0x661B" }, robot.Take(6));

@@ -127,9 +127,11 @@ public class ScreenRuleTests
 	{
 		string icon = JobTests.Icon;
 		string o = App.Run(App.Linked + "down " + icon + "1 512 384\nmove 0 352 384\nup 0\nwait 2\nshow Mainmenu screen/frame\n"
-			+ "down " + icon + "1 512 384\nmove 0 332 384\nup 0\nwait 2\n" + JobTests.Swipe(2, false) + JobTests.Swipe(1, false) + JobTests.Swipe(6, true));
+			+ "down " + icon + "1 512 384\nmove 0 332 384\nup 0\nwait 2\n" + JobTests.Swipe(2, false) + JobTests.Swipe(1, false) + JobTests.Swipe(6, true)
+			+ "down " + icon + "1 512 384\nmove 0 612 384\nmove 0 512 384\nup 0\nwait 1\n" + JobTests.Swipe(1, true));
 		Assert.Contains("angles (0.0, 0.0, 0.0)", App.Shown(o, "Mainmenu screen/frame"));
-		Assert.Equal(new[] { "0x5500", "0x6600", "0x5500", "0x8800", "0x5500" }, App.Changes(App.Robot(o).Where(c => c.EndsWith("00")).ToArray()));
+		// a drag that comes back to where it began leaves the wheel free to turn again
+		Assert.Equal(new[] { "0x5500", "0x6600", "0x5500", "0x8800", "0x5500", "0x6600" }, App.Changes(App.Robot(o).Where(c => c.EndsWith("00")).ToArray()));
 	}
 
 	[Fact]

@@ -274,6 +274,7 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 						break;
 					
 					case TouchPhase.Ended:
+					case TouchPhase.Canceled:
 						if( t.fingerId == record_touch_id )
 						{
 							if( button_hold )
@@ -295,7 +296,7 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 								Check_bar_location();
 							}
 						}
-						else
+						else if( t.phase == TouchPhase.Ended )
 						{
 							ray = Camera.main.ScreenPointToRay(t.position);
 							if (Physics.Raycast(ray, out hit))
@@ -362,9 +363,6 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 								}
 							}
 						}
-						break;
-					
-					case TouchPhase.Canceled:
 						break;
 				}
 				
@@ -509,7 +507,7 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 			bt_usart_mode &= ~0xF0;
 			bt_usart_mode |= tmp_forward_back;
 			
-			if( y_value == 0 )
+			if( y_value == 0 && y2 > 0 )
 			{
 				bt_usart_mode |= 16;//0x10
 				y_direct = 7;

@@ -264,6 +264,7 @@ public class DemoMainmenuMain : MonoBehaviour
 			Vector3 v3 = new Vector3 (Input.mousePosition.x, Input.mousePosition.y, 0);
 			RecordTouchX = Camera.main.ScreenToWorldPoint (v3).x;
 			RecordFirstX = 0;
+			RecordTouchDownTime = Time.time;
 		}
 
 		if (Input.GetMouseButton (0)) {
@@ -276,7 +277,6 @@ public class DemoMainmenuMain : MonoBehaviour
 				MoveFrame (add_x / 10.0f);
 
 				RecordTouchX = nowX;
-				RecordTouchDownTime = Time.time;
 				RecordFirstX += add_x;
 				if (Mathf.Abs (RecordFirstX) > MoveMinLenth) {
 					DisableAutoRun ();
@@ -295,6 +295,7 @@ public class DemoMainmenuMain : MonoBehaviour
 			float delta_t = Time.time - RecordTouchDownTime;
 
 			if (moved < 20 && delta_t < 0.4f) {
+				MoveFrameBack (RecordFirstX);
 				Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 				RaycastHit hit;
 				if (Physics.Raycast (ray, out hit)) {
@@ -342,7 +343,7 @@ public class DemoMainmenuMain : MonoBehaviour
 					}
 					UpdateIcon (IconSelect);
 				}
-			} else if (euler.z > NextAngle) {
+			} else {
 				euler.z -= Time.deltaTime * 100.0f;
 				frame.transform.localEulerAngles = euler;
 				if (euler.z <= NextAngle) {

@@ -70,7 +70,7 @@ public class DemoMapScreen2 : MonoBehaviour
 		switch (AutoControlFlow) {
 		case 0:
 			AutoControlFlow = 99;
-			float n = Random.Range (1, 2);
+			float n = Random.Range (1f, 2f);
 			int new_flow = Random.Range (0, 3);
 			while (new_flow == AutoControlLastFlow) {
 				new_flow = Random.Range (0, 3);

@@ -320,6 +320,7 @@ public class DemoMusicControl : MonoBehaviour
 			{
                 plugins.RandomPlayNumber(RecordSongNumber);
 				MusicOnScreen();
+				first_start = true;
 			}
 		}
 	}

@@ -77,6 +77,11 @@ public class DemoPlayMp3WithBeatDetection : MonoBehaviour
 		getPath = plugins.RandomGetPath2( num );
 		if( getPath.Equals( string.Empty ) )
 		{
+			//---同 WWW 讀不到: 下一個 frame 再結束---//
+			yield return 0;
+			init_ok=false;
+			Game.obj("Music screen/music load").transform.localPosition = new Vector3(2000f,0f,0f);
+			Loading=false;
 			yield break;
 		}
         
@@ -162,7 +167,7 @@ public class DemoPlayMp3WithBeatDetection : MonoBehaviour
 	public void LastSong()
 	{
 		flow = 0;
-        if( SongWithBeatDetection.isPlaying)
+        if( SongWithBeatDetection != null && SongWithBeatDetection.isPlaying)
         {
 			SongWithBeatDetection.Stop();
         	Destroy(SongWithBeatDetection.clip);
@@ -178,7 +183,7 @@ public class DemoPlayMp3WithBeatDetection : MonoBehaviour
 	public void NextSong()
 	{
 		flow = 0;
-        if( SongWithBeatDetection.isPlaying)
+        if( SongWithBeatDetection != null && SongWithBeatDetection.isPlaying)
         {
 			SongWithBeatDetection.Stop();
         	Destroy(SongWithBeatDetection.clip);

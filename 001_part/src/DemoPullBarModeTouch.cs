@@ -362,7 +362,7 @@ public class DemoPullBarModeTouch : MonoBehaviour
     {   
         demo_send_command.send(9, 0);
         yield return new WaitForSeconds( DemoVar.ForwardBackwardDelayTime);
-        demo_send_command.send(2, 0);
+        if( record_direction == 2 ) demo_send_command.send(2, 0);
     }
 	
 }

@@ -514,6 +514,11 @@ public class DemoRecordScreen : MonoBehaviour
 				
 				StartCoroutine(DelayStopRecordFlag());
 			}
+			else
+			{
+				isRecording2 = false;
+				demo_send_command.flow = 3;
+			}
 		}
 	}
 
@@ -665,21 +670,27 @@ public class DemoRecordScreen : MonoBehaviour
 	{
 		if(IconStatus_01 != 0) {
 			v2d.ChangeSp(FaceIcon01, "recoder_btn_voice01");
+			IconStatus_01 = 1;
 		}
 		if(IconStatus_02 != 0) {
 			v2d.ChangeSp(FaceIcon02, "recoder_btn_voice02");
+			IconStatus_02 = 1;
 		}
 		if(IconStatus_03 != 0) {
 			v2d.ChangeSp(FaceIcon03, "recoder_btn_voice03");
+			IconStatus_03 = 1;
 		}
 		if(IconStatus_04 != 0) {
 			v2d.ChangeSp(FaceIcon04, "recoder_btn_voice04");
+			IconStatus_04 = 1;
 		}
 		if(IconStatus_05 != 0) {
 			v2d.ChangeSp(FaceIcon05, "recoder_btn_voice05");
+			IconStatus_05 = 1;
 		}
 		if(IconStatus_06 != 0) {
 			v2d.ChangeSp(FaceIcon06, "recoder_btn_voice06");
+			IconStatus_06 = 1;
 		}
 	}
 

@@ -116,7 +116,7 @@ public class DemoShowMain : MonoBehaviour
 		{
 		case 0:
 			AutoControlFlow = 99;
-			float wait = UnityEngine.Random.Range(1, 2);
+			float wait = UnityEngine.Random.Range(1f, 2f);
 			int RandomFlow = UnityEngine.Random.Range(0, 3);
 
 			while(RandomFlow == AutoControlLastFlow)

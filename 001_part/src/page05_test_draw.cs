@@ -60,6 +60,7 @@ public static int flow = 0;
 			record_xy.Clear();
 			record_xy = null;
 			Game.obj("Control 05 screen/Control 05 robot").transform.localPosition =  new Vector3(2000,0,990);
+			Destroy(line.material);
 			Game.destroy_component(LineObj,"LineRenderer");
 			flow++;
 			break;
@@ -154,21 +155,21 @@ public static int flow = 0;
 	}
 	void test_draw(Vector3 vv)
 	{
+		line.SetVertexCount(1+line_cnt);
 		line.SetPosition(line_cnt,vv);
 		line_cnt++;
-		line.SetVertexCount(1+line_cnt);
 
 
 		record_xy.Add(vv);
 		if(first_record==false)
 		{
+			line.SetVertexCount(1+line_cnt);
 			line.SetPosition(line_cnt,record_xy[record_xy.Count-2]);
 			line_cnt++;
-			line.SetVertexCount(1+line_cnt);
 
+			line.SetVertexCount(1+line_cnt);
 			line.SetPosition(line_cnt,vv);
 			line_cnt++;
-			line.SetVertexCount(1+line_cnt);
 
 		}
 
