@@ -188,7 +188,7 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 			
 			case 99:
 				flow++;
-				demo_send_command.send2(21760);
+				demo_send_command.send2(0x5500);
 				
 				
 				DemoVar.ScreenStatus = NextScreenStatus;
@@ -206,7 +206,7 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 	}
 	private void OnDestroy()
 	{
-		demo_send_command.send2(21760);
+		demo_send_command.send2(0x5500);
 	}
 	private void CheckTouch()
 	{
@@ -283,8 +283,8 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 								record_touch_id = 99;
 								Game.obj_off(DirectionButtonObj);
 								
-								demo_send_command.send2(21760);
-								SendCMD = 21760;
+								demo_send_command.send2(0x5500);
+								SendCMD = 0x5500;
 							}
 						}
 						else if( t.fingerId == record_touch_id_for_bar )
@@ -378,7 +378,7 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 		
 		int x_value = 0;
 		int y_value = 0;
-		int bt_usart_mode = 21760;
+		int bt_usart_mode = 0x5500;
 		int direct_btn = 8;
 		int y_direct = 8;
 		
@@ -394,13 +394,13 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 			switch ( x_value )
 			{
 				case 0: bt_usart_mode |= 0; break;
-				case 1: bt_usart_mode |= 144; break;
-				case 2: bt_usart_mode |= 160; break;
-				case 3: bt_usart_mode |= 176; break;
-				case 4: bt_usart_mode |= 192; break;
-				case 5: bt_usart_mode |= 208; break;
-				case 6: bt_usart_mode |= 224; break;
-				default: bt_usart_mode |= 240; break;
+				case 1: bt_usart_mode |= 0x90; break;
+				case 2: bt_usart_mode |= 0xA0; break;
+				case 3: bt_usart_mode |= 0xB0; break;
+				case 4: bt_usart_mode |= 0xC0; break;
+				case 5: bt_usart_mode |= 0xD0; break;
+				case 6: bt_usart_mode |= 0xE0; break;
+				default: bt_usart_mode |= 0xF0; break;
 			}
 		}
 		else if( y2 > 0 )
@@ -413,13 +413,13 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 			switch ( x_value )
 			{
 				case 0: bt_usart_mode |= 0; break;
-				case 1: bt_usart_mode |= 16; break;
-				case 2: bt_usart_mode |= 32; break;
-				case 3: bt_usart_mode |= 48; break;
-				case 4: bt_usart_mode |= 64; break;
-				case 5: bt_usart_mode |= 80; break;
-				case 6: bt_usart_mode |= 96; break;
-				default: bt_usart_mode |= 112; break;
+				case 1: bt_usart_mode |= 0x10; break;
+				case 2: bt_usart_mode |= 0x20; break;
+				case 3: bt_usart_mode |= 0x30; break;
+				case 4: bt_usart_mode |= 0x40; break;
+				case 5: bt_usart_mode |= 0x50; break;
+				case 6: bt_usart_mode |= 0x60; break;
+				default: bt_usart_mode |= 0x70; break;
 			}
 		}
 		
@@ -509,7 +509,7 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 			
 			if( y_value == 0 && y2 > 0 )
 			{
-				bt_usart_mode |= 16;//0x10
+				bt_usart_mode |= 0x10;
 				y_direct = 7;
 			}
 		}
@@ -1086,8 +1086,8 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 			if( !DemoVar.DEBUG_MODE ) plugins.destroy_sensor();
 			Game.obj_off( DirectionButtonObj );
 			
-			demo_send_command.send2(21760);
-			SendCMD = 21760;
+			demo_send_command.send2(0x5500);
+			SendCMD = 0x5500;
 		}
 		else if( n == 1 )
 		{
@@ -1125,8 +1125,8 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 			if( !DemoVar.DEBUG_MODE ) plugins.destroy_sensor();
 			
 			Game.obj_off( DirectionButtonObj );
-			demo_send_command.send2(21760);
-			SendCMD = 21760;
+			demo_send_command.send2(0x5500);
+			SendCMD = 0x5500;
 		}
 	}
 	
@@ -1166,55 +1166,55 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 		switch ( current_number )
 		{
 			case 0:
-				demo_send_command.send2(65408);
+				demo_send_command.send2(0xFF80);
 				break;
 			case 1:
-				demo_send_command.send2(65392);
+				demo_send_command.send2(0xFF70);
 				break;
 			case 2:
-				demo_send_command.send2(65376);
+				demo_send_command.send2(0xFF60);
 				break;
 			case 3:
-				demo_send_command.send2(65360);
+				demo_send_command.send2(0xFF50);
 				break;
 			case 4:
-				demo_send_command.send2(65344);
+				demo_send_command.send2(0xFF40);
 				break;
 			case 5:
-				demo_send_command.send2(65328);
+				demo_send_command.send2(0xFF30);
 				break;
 			case 6:
-				demo_send_command.send2(65312);
+				demo_send_command.send2(0xFF20);
 				break;
 			case 7:
-				demo_send_command.send2(65296);
+				demo_send_command.send2(0xFF10);
 				break;
 			case 8:
-				demo_send_command.send2(65280);
+				demo_send_command.send2(0xFF00);
 				break;
 			case 9:
-				demo_send_command.send2(65281);
+				demo_send_command.send2(0xFF01);
 				break;
 			case 10:
-				demo_send_command.send2(65282);
+				demo_send_command.send2(0xFF02);
 				break;
 			case 11:
-				demo_send_command.send2(65283);
+				demo_send_command.send2(0xFF03);
 				break;
 			case 12:
-				demo_send_command.send2(65284);
+				demo_send_command.send2(0xFF04);
 				break;
 			case 13:
-				demo_send_command.send2(65285);
+				demo_send_command.send2(0xFF05);
 				break;
 			case 14:
-				demo_send_command.send2(65286);
+				demo_send_command.send2(0xFF06);
 				break;
 			case 15:
-				demo_send_command.send2(65287);
+				demo_send_command.send2(0xFF07);
 				break;
 			case 16:
-				demo_send_command.send2(65288);
+				demo_send_command.send2(0xFF08);
 				break;
 		}
 	}
@@ -1241,55 +1241,55 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 		switch ( current_number )
 		{
 			case 0:
-				demo_send_command.send2(65408);
+				demo_send_command.send2(0xFF80);
 				break;
 			case 1:
-				demo_send_command.send2(65392);
+				demo_send_command.send2(0xFF70);
 				break;
 			case 2:
-				demo_send_command.send2(65376);
+				demo_send_command.send2(0xFF60);
 				break;
 			case 3:
-				demo_send_command.send2(65360);
+				demo_send_command.send2(0xFF50);
 				break;
 			case 4:
-				demo_send_command.send2(65344);
+				demo_send_command.send2(0xFF40);
 				break;
 			case 5:
-				demo_send_command.send2(65328);
+				demo_send_command.send2(0xFF30);
 				break;
 			case 6:
-				demo_send_command.send2(65312);
+				demo_send_command.send2(0xFF20);
 				break;
 			case 7:
-				demo_send_command.send2(65296);
+				demo_send_command.send2(0xFF10);
 				break;
 			case 8:
-				demo_send_command.send2(65280);
+				demo_send_command.send2(0xFF00);
 				break;
 			case 9:
-				demo_send_command.send2(65281);
+				demo_send_command.send2(0xFF01);
 				break;
 			case 10:
-				demo_send_command.send2(65282);
+				demo_send_command.send2(0xFF02);
 				break;
 			case 11:
-				demo_send_command.send2(65283);
+				demo_send_command.send2(0xFF03);
 				break;
 			case 12:
-				demo_send_command.send2(65284);
+				demo_send_command.send2(0xFF04);
 				break;
 			case 13:
-				demo_send_command.send2(65285);
+				demo_send_command.send2(0xFF05);
 				break;
 			case 14:
-				demo_send_command.send2(65286);
+				demo_send_command.send2(0xFF06);
 				break;
 			case 15:
-				demo_send_command.send2(65287);
+				demo_send_command.send2(0xFF07);
 				break;
 			case 16:
-				demo_send_command.send2(65288);
+				demo_send_command.send2(0xFF08);
 				break;
 		}
 	}
@@ -1338,20 +1338,20 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 				switch ( ForwardBackwardDelayFlow )
 				{
 					case 0:
-						demo_send_command.send2( 21760 );
-						SendCMD2 = 21760;
+						demo_send_command.send2( 0x5500 );
+						SendCMD2 = 0x5500;
 						ForwardBackwardDelayFlow++;
 						break;
 					case 1:
-						SendCMD2 = 21760;
+						SendCMD2 = 0x5500;
 						ForwardBackwardDelayFlow++;
 						break;
 					case 2:
-						SendCMD2 = 21760;
+						SendCMD2 = 0x5500;
 						ForwardBackwardDelayFlow++;
 						break;
 					default:
-						if( SendCMD == 21760 )
+						if( SendCMD == 0x5500 )
 						{
 							SendCMD2 = SendCMD;
 							ForwardBackwardDelayFlag = false;
@@ -1362,7 +1362,7 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 						//back not stop, send resend backward.
 						if( forward_back2 >= 8 )
 						{
-							SendCMD2 =  ( SendCMD2 & 0xFF0F ) | 144;
+							SendCMD2 =  ( SendCMD2 & 0xFF0F ) | 0x90;
 							ForwardBackwardDelayFlow ++;
 						}
 						else

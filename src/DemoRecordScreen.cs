@@ -331,8 +331,8 @@ public class DemoRecordScreen : MonoBehaviour
 					DemoVar.RecordFileName = "RecordFace06";
 					break;
 				}
-				plugins.write(17541);
-				plugins.write(17541);
+				plugins.write(0x4485);
+				plugins.write(0x4485);
 
 				StartAnimation();
 				StartCoroutine(StartMicRecord());
@@ -528,7 +528,7 @@ public class DemoRecordScreen : MonoBehaviour
 		ReadRecordStatus();
 		isRecording2 = false;
 		cant_touch = false;
-		demo_send_command.send2(17546);
+		demo_send_command.send2(0x448A);
 	}
 
 	void ReadRecordStatus()

@@ -87,26 +87,26 @@ public static int flow = 0;
 				{
 					move_angle = Mathf.Abs(move_angle);
 					RotateTime = move_angle/TurnTime;
-					SendCMD = 26139;	//turn right low
+					SendCMD = 0x661B;	//turn right low
 					flow=1;
 				}
 				else if(move_angle<-15)
 				{
 					move_angle = Mathf.Abs(move_angle);
 					RotateTime = move_angle/TurnTime;
-					SendCMD = 26131;    //turn left low
+					SendCMD = 0x6613;    //turn left low
 					flow=1;
 				}
 				else if(move_angle<=15 && move_angle>=5)
 				{
 
-					SendCMD = 26137;     //turn right even little
+					SendCMD = 0x6619;     //turn right even little
 					flow=2;
 				}	
 				else if(move_angle>=-15 && move_angle<=-5)
 				{
 
-					SendCMD = 26129;   //turn left even little
+					SendCMD = 0x6611;   //turn left even little
 					flow=2;
 				}
 				else
@@ -116,7 +116,7 @@ public static int flow = 0;
 				}
 			}
 			else{
-				SendCMD = 26112;  //stop all music
+				SendCMD = 0x6600;  //stop all music
 				flow=3;
 			}	
 			break;
@@ -138,14 +138,14 @@ public static int flow = 0;
 			break;
 
 		case 99:
-			demo_send_command.send2(26112);
+			demo_send_command.send2(0x6600);
 			Destroy(this);
 			page05_test_draw.flow=96;
 			flow=100;
 			break;
 
 		case 98:
-			demo_send_command.send2(26112);
+			demo_send_command.send2(0x6600);
 			Destroy(this);
 			flow=100;
 			break;
@@ -153,7 +153,7 @@ public static int flow = 0;
 	}
 	public void end()
 	{
-		demo_send_command.send2(26112);
+		demo_send_command.send2(0x6600);
 		iTween.Stop();
 		Destroy(this);
 		flow=100;
@@ -199,7 +199,7 @@ public static int flow = 0;
 
 		}
 
-		SendCMD = 26128;  //forward
+		SendCMD = 0x6610;  //forward
 
 		Hashtable args = new Hashtable();
 		args.Add("easeType",iTween.EaseType.linear);
@@ -245,10 +245,10 @@ public static int flow = 0;
 	}
 	IEnumerator RunTurn(bool isLeft,float time){
 		if(isLeft==true){
-			SendCMD = 26189;  //run turn right
+			SendCMD = 0x664D;  //run turn right
 
 		}else{
-			SendCMD = 26181;  //run turn left
+			SendCMD = 0x6645;  //run turn left
 
 		}
 		float time2 = time + StartTime/3;
