@@ -64,7 +64,7 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 	
 	void Awake()
 	{
-		float screen_half_width = DemoVar.OrthographicSize * 2f * ((float)Screen.width / (float)Screen.height);
+		float screen_half_width = DemoVar.OrthographicSize * 2f * ((float)Screen.width / Screen.height);
 		Game.obj("Control 01 screen/bg2").transform.localPosition = new Vector3(-1 * screen_half_width / 4f, -60f, 997f);
 		Game.obj("Control 01 screen/Control 01 direction type").transform.localPosition = new Vector3(-1 * screen_half_width / 4f - 171f, 200f, 997f);
 		Game.obj("Control 01 screen/bg3").transform.localPosition = new Vector3(screen_half_width / 4f, -60f, 997f);
@@ -1061,8 +1061,8 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 								y_value += Gsensor_Value_y_tab[i];
 							}
 							
-							x_value = x_value / (float)Gsensor_Value_tab_num;
-							y_value = y_value / (float)Gsensor_Value_tab_num;
+							x_value = x_value / Gsensor_Value_tab_num;
+							y_value = y_value / Gsensor_Value_tab_num;
 							
 							float realX = BtnLocation.x - 170f * ( x_value / Gsensor_Value_range );
 							float realY = BtnLocation.y + 170f * ( y_value / Gsensor_Value_range );

@@ -5,7 +5,7 @@ public class DemoInitBackKeyLocation : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 	
-		float real_orthographicSize = DemoVar.OrthographicSize  * (2f) * ((float)(Screen.width) / (float)(Screen.height));	
+		float real_orthographicSize = DemoVar.OrthographicSize  * 2f * ((float)Screen.width / Screen.height);	
 		
 		float a = -(real_orthographicSize/2f) ;
 		a = a + 50f ;

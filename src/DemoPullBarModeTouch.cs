@@ -29,7 +29,7 @@ public class DemoPullBarModeTouch : MonoBehaviour
         new_direction =0;
 		
 		float height = DemoVar.OrthographicSize  *2.0f;
-        float width = height * ((float)Screen.width / (float)Screen.height);
+        float width = height * ((float)Screen.width / Screen.height);
         float scaling = 720f/1024f;
 		
 		float halfwidth = width*scaling/2;

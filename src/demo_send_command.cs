@@ -188,19 +188,19 @@ public	static void SendOpenCommand()
 		switch(n)
 		{
 		case 0:
-			command = (int)(0x3E << 8) | 0x80;
+			command = (0x3E << 8) | 0x80;
 			break;
 		case 1:
-			command = (int)(0x3D<<8)|0x80;
+			command = (0x3D << 8) | 0x80;
 			break;
 		case 2:
-			command = (int)(0x3c<<8)|0x80;
+			command = (0x3c << 8) | 0x80;
 			break;
 		case 3:
-			command = (int)(0x3b<<8)|0x80;
+			command = (0x3b << 8) | 0x80;
 			break;
 		case 4:
-			command = (int)(0x3A<<8)|0x80;
+			command = (0x3A << 8) | 0x80;
 			break;
 		default:
 			return;
