@@ -64,10 +64,10 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 	
 	void Awake()
 	{
-		float screen_half_width = DemoVar.OrthographicSize * 2f * ((float)Screen.width / Screen.height);
-		Game.obj("Control 01 screen/bg2").transform.localPosition = new Vector3(-1 * screen_half_width / 4f, -60f, 997f);
-		Game.obj("Control 01 screen/Control 01 direction type").transform.localPosition = new Vector3(-1 * screen_half_width / 4f - 171f, 200f, 997f);
-		Game.obj("Control 01 screen/bg3").transform.localPosition = new Vector3(screen_half_width / 4f, -60f, 997f);
+		float screen_width = DemoVar.OrthographicSize * 2f * ((float)Screen.width / Screen.height);
+		Game.obj("Control 01 screen/bg2").transform.localPosition = new Vector3(-1 * screen_width / 4f, -60f, 997f);
+		Game.obj("Control 01 screen/Control 01 direction type").transform.localPosition = new Vector3(-1 * screen_width / 4f - 171f, 200f, 997f);
+		Game.obj("Control 01 screen/bg3").transform.localPosition = new Vector3(screen_width / 4f, -60f, 997f);
 		Vector3 bg3_pos = Game.obj("Control 01 screen/bg3").transform.localPosition;
 		Game.obj("Control 01 screen/Control 01 play btn 01").transform.localPosition = new Vector3(bg3_pos.x - 82f, bg3_pos.y + 145, 990f);
 		Game.obj("Control 01 screen/Control 01 play btn 02").transform.localPosition = new Vector3(bg3_pos.x + 83f, bg3_pos.y + 145, 990f);
@@ -76,9 +76,9 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 		Game.obj("Control 01 screen/Control 01 play btn 05").transform.localPosition = new Vector3(bg3_pos.x - 83f, bg3_pos.y - 146f, 990f);
 		Game.obj("Control 01 screen/Control 01 play btn 06").transform.localPosition = new Vector3(bg3_pos.x - 165f, bg3_pos.y, 990f);
 		
-		BtnLocation = new Vector3(-1 * screen_half_width / 4f, -60f, 990f);
+		BtnLocation = new Vector3(-1 * screen_width / 4f, -60f, 990f);
 		
-		MoveMaxX = screen_half_width / 2f - 110f;
+		MoveMaxX = screen_width / 2f - 110f;
 		
 		SetBarLocation();
 		DirectionButtonObj = Game.obj("Control 01 screen/Control 01 Direction btn");
@@ -884,12 +884,12 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 	
 	private void ReadRecordData()
 	{
-		int myint = 0;
-		myint = DataInMemory.LoadInt("RecordFlag01");
-		if( myint == 1 )
+		int RecordFlag = 0;
+		RecordFlag = DataInMemory.LoadInt("RecordFlag01");
+		if( RecordFlag == 1 )
 		{
-			bool mycheck = CheckFileExists.CheckFile(DataInMemory.LoadString("RecordPath01"));
-			if( mycheck == true )
+			bool check = CheckFileExists.CheckFile(DataInMemory.LoadString("RecordPath01"));
+			if( check == true )
 			{
 				Record01 = true;
 				v2d.SetAlpha ( Game.obj("Control 01 screen/Control 01 play btn 01"), 1f);
@@ -906,11 +906,11 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 			v2d.SetAlpha ( Game.obj("Control 01 screen/Control 01 play btn 01"), .15f);
 		}
 		
-		myint = DataInMemory.LoadInt("RecordFlag02");
-		if( myint == 1 )
+		RecordFlag = DataInMemory.LoadInt("RecordFlag02");
+		if( RecordFlag == 1 )
 		{
-			bool mycheck = CheckFileExists.CheckFile(DataInMemory.LoadString("RecordPath02"));
-			if( mycheck == true )
+			bool check = CheckFileExists.CheckFile(DataInMemory.LoadString("RecordPath02"));
+			if( check == true )
 			{
 				Record02 = true;
 				v2d.SetAlpha ( Game.obj("Control 01 screen/Control 01 play btn 02"), 1f);
@@ -927,11 +927,11 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 			v2d.SetAlpha ( Game.obj("Control 01 screen/Control 01 play btn 02"), .15f);
 		}
 		
-		myint = DataInMemory.LoadInt("RecordFlag03");
-		if( myint == 1 )
+		RecordFlag = DataInMemory.LoadInt("RecordFlag03");
+		if( RecordFlag == 1 )
 		{
-			bool mycheck = CheckFileExists.CheckFile(DataInMemory.LoadString("RecordPath03"));
-			if( mycheck == true )
+			bool check = CheckFileExists.CheckFile(DataInMemory.LoadString("RecordPath03"));
+			if( check == true )
 			{
 				Record03 = true;
 				v2d.SetAlpha ( Game.obj("Control 01 screen/Control 01 play btn 03"), 1f);
@@ -948,11 +948,11 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 			v2d.SetAlpha ( Game.obj("Control 01 screen/Control 01 play btn 03"), .15f);
 		}
 		
-		myint = DataInMemory.LoadInt("RecordFlag04");
-		if( myint == 1 )
+		RecordFlag = DataInMemory.LoadInt("RecordFlag04");
+		if( RecordFlag == 1 )
 		{
-			bool mycheck = CheckFileExists.CheckFile(DataInMemory.LoadString("RecordPath04"));
-			if( mycheck == true )
+			bool check = CheckFileExists.CheckFile(DataInMemory.LoadString("RecordPath04"));
+			if( check == true )
 			{
 				Record04 = true;
 				v2d.SetAlpha ( Game.obj("Control 01 screen/Control 01 play btn 04"), 1f);
@@ -969,11 +969,11 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 			v2d.SetAlpha ( Game.obj("Control 01 screen/Control 01 play btn 04"), .15f);
 		}
 		
-		myint = DataInMemory.LoadInt("RecordFlag05");
-		if( myint == 1 )
+		RecordFlag = DataInMemory.LoadInt("RecordFlag05");
+		if( RecordFlag == 1 )
 		{
-			bool mycheck = CheckFileExists.CheckFile(DataInMemory.LoadString("RecordPath05"));
-			if( mycheck == true )
+			bool check = CheckFileExists.CheckFile(DataInMemory.LoadString("RecordPath05"));
+			if( check == true )
 			{
 				Record05 = true;
 				v2d.SetAlpha ( Game.obj("Control 01 screen/Control 01 play btn 05"), 1f);
@@ -990,11 +990,11 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 			v2d.SetAlpha ( Game.obj("Control 01 screen/Control 01 play btn 05"), .15f);
 		}
 		
-		myint = DataInMemory.LoadInt("RecordFlag06");
-		if( myint == 1 )
+		RecordFlag = DataInMemory.LoadInt("RecordFlag06");
+		if( RecordFlag == 1 )
 		{
-			bool mycheck = CheckFileExists.CheckFile(DataInMemory.LoadString("RecordPath06"));
-			if( mycheck == true )
+			bool check = CheckFileExists.CheckFile(DataInMemory.LoadString("RecordPath06"));
+			if( check == true )
 			{
 				Record06 = true;
 				v2d.SetAlpha ( Game.obj("Control 01 screen/Control 01 play btn 06"), 1f);

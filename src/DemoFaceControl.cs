@@ -63,8 +63,8 @@ public class DemoFaceControl : MonoBehaviour {
 		if (DemoVar.APP_BAD_VERSION == 1) {
 			return ;
 		}
-		string str = Game. get_touch() ;
-		if (str == "face icon face01") {
+		string vTouch = Game. get_touch() ;
+		if (vTouch == "face icon face01") {
 			if (sound_face.isPlaying){
 				sound_face.Stop();
 			}
@@ -82,7 +82,7 @@ public class DemoFaceControl : MonoBehaviour {
 			}
 			ChangeCenterFace(face_status) ;
 			demo_send_command.SendFaceCommand(4);
-		}else if (str == "face icon face02"){
+		}else if (vTouch == "face icon face02"){
 			if (sound_face.isPlaying){
 				sound_face.Stop();
 			}
@@ -100,7 +100,7 @@ public class DemoFaceControl : MonoBehaviour {
 			}
 			ChangeCenterFace(face_status) ;
 			demo_send_command.SendFaceCommand(0);
-		}else if (str == "face icon face03"){
+		}else if (vTouch == "face icon face03"){
 			if (sound_face.isPlaying){
 				sound_face.Stop();
 			}
@@ -118,7 +118,7 @@ public class DemoFaceControl : MonoBehaviour {
 			}
 			ChangeCenterFace(face_status) ;
 			demo_send_command.SendFaceCommand(1);
-		}else if (str == "face icon face04"){
+		}else if (vTouch == "face icon face04"){
 			if (sound_face.isPlaying){
 				sound_face.Stop();
 			}
@@ -136,7 +136,7 @@ public class DemoFaceControl : MonoBehaviour {
 			}
 			ChangeCenterFace(face_status) ;
 			demo_send_command.SendFaceCommand(3);
-		}else if (str == "face icon face05"){
+		}else if (vTouch == "face icon face05"){
 			if (sound_face.isPlaying){
 				sound_face.Stop();
 			}
@@ -227,22 +227,22 @@ public class DemoFaceControl : MonoBehaviour {
 		}
 		if (!pathname.Equals(string.Empty))
 			{
-				PlayWavFromDevice t = Game.obj("Main Camera").GetComponent<PlayWavFromDevice>();
-						if (t == null) {
+				PlayWavFromDevice vPlayWavFromDevice = Game.obj("Main Camera").GetComponent<PlayWavFromDevice>();
+						if (vPlayWavFromDevice == null) {
 						Game.obj("Main Camera").AddComponent("PlayWavFromDevice");
-								t = Game.obj("Main Camera").GetComponent<PlayWavFromDevice>();
-								t.InitAndPlay(pathname);
+								vPlayWavFromDevice = Game.obj("Main Camera").GetComponent<PlayWavFromDevice>();
+								vPlayWavFromDevice.InitAndPlay(pathname);
 						}else{
-						t = Game.obj("Main Camera").GetComponent<PlayWavFromDevice>();
-								t.InitAndPlay(pathname);
+						vPlayWavFromDevice = Game.obj("Main Camera").GetComponent<PlayWavFromDevice>();
+								vPlayWavFromDevice.InitAndPlay(pathname);
 						}
 			}
 	}
 
 	void CheckWavPlayingAndStop(){
-		PlayWavFromDevice t = Game.obj("Main Camera").GetComponent<PlayWavFromDevice>();
-				if (t != null) {
-						t.end();
+		PlayWavFromDevice vPlayWavFromDevice = Game.obj("Main Camera").GetComponent<PlayWavFromDevice>();
+				if (vPlayWavFromDevice != null) {
+						vPlayWavFromDevice.end();
 				}
 	}
 

@@ -99,9 +99,9 @@ public class DemoGSensorModeTouch : MonoBehaviour {
 
 	void CheckTouch(){
 
-		string str = Game. get_touch() ;
+		string vTouch = Game. get_touch() ;
 
-		if (str == "Control 02 BackMenu") {
+		if (vTouch == "Control 02 BackMenu") {
 		         flow = 99 ;
 		         NextScreenStatus = 8 ;
 		         return ;

@@ -181,23 +181,23 @@ public class DemoMainmenuMain : MonoBehaviour
 		}
 	}
 
-	void CheckTouchIcon (string ss)
+	void CheckTouchIcon (string vTouch)
 	{
-		if (ss == "Mainmenu icon 01") {
+		if (vTouch == "Mainmenu icon 01") {
 			if (IconSelect == 1) {
 				NextScreenId = 2;
 				flow = 99;
 			}
 		} 
 
-		if (ss == "Mainmenu icon 02") {
+		if (vTouch == "Mainmenu icon 02") {
 			if (IconSelect == 2) {
 				NextScreenId = 4;
 				flow = 99;
 			}
 		}
 
-		if (ss == "Mainmenu icon 03") {
+		if (vTouch == "Mainmenu icon 03") {
 			if (DemoVar.APP_BAD_VERSION == 1) {
 				return;
 			}
@@ -234,21 +234,21 @@ public class DemoMainmenuMain : MonoBehaviour
 			}
 		}
 
-		if (ss == "Mainmenu icon 04") {
+		if (vTouch == "Mainmenu icon 04") {
 			if (IconSelect == 4) {
 				NextScreenId = 5;
 				flow = 99;
 			}
 		}
 
-		if (ss == "Mainmenu icon 05") {
+		if (vTouch == "Mainmenu icon 05") {
 			if (IconSelect == 5) {
 				NextScreenId = 6;
 				flow = 99;
 			}
 		}
 
-		if (ss == "Mainmenu icon 06") {
+		if (vTouch == "Mainmenu icon 06") {
 			if (IconSelect == 6) {
 				NextScreenId = 7;
 				flow = 99;
@@ -481,8 +481,8 @@ public class DemoMainmenuMain : MonoBehaviour
 	{
 		DemoShowTouchTime += Time.deltaTime;
 
-		string a = Game.get_touch ();
-		if (a == "Mainmenu Touch demo show") {
+		string vTouch = Game.get_touch ();
+		if (vTouch == "Mainmenu Touch demo show") {
 			if (DemoShowTouchNum == 0) {
 				DemoShowTouchTime = 0;
 			}

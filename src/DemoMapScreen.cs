@@ -43,8 +43,8 @@ public class DemoMapScreen : MonoBehaviour
 
 	void CheckTouch ()
 	{
-		string a = Game.get_touch ();
-		if (a == "Control 05 BackMenu") {
+		string vTouch = Game.get_touch ();
+		if (vTouch == "Control 05 BackMenu") {
 			if (flow == 0) {
 				vpage05_test_draw.end ();
 			}

@@ -56,8 +56,8 @@ public class DemoMapScreen2 : MonoBehaviour
 
 	void CheckTouch ()
 	{
-		string a = Game.get_touch ();
-		if (a == "Control 05 BackMenu") {
+		string vTouch = Game.get_touch ();
+		if (vTouch == "Control 05 BackMenu") {
 			flow = 99;
 			DemoVar.ScreenStatus = 8;
 			gameObject.AddComponent ("DemoChangeScreen");
@@ -70,13 +70,13 @@ public class DemoMapScreen2 : MonoBehaviour
 		switch (AutoControlFlow) {
 		case 0:
 			AutoControlFlow = 99;
-			float n = Random.Range (1f, 2f);
+			float wait = Random.Range (1f, 2f);
 			int new_flow = Random.Range (0, 3);
 			while (new_flow == AutoControlLastFlow) {
 				new_flow = Random.Range (0, 3);
 			}
 			AutoControlLastFlow = new_flow;
-			StartCoroutine (AutoDelay (n, new_flow));
+			StartCoroutine (AutoDelay (wait, new_flow));
 			break;
 		case 1:
 			AutoControlFlow = 99;
@@ -138,14 +138,14 @@ public class DemoMapScreen2 : MonoBehaviour
 	
 		AutoControlFlow = 0;
 
-		Vector3 vv = Game.obj ("Control 05 screen/Control 05 robot").transform.localEulerAngles;
-		while (vv.z > 360) {
-			vv.z -= 360;
+		Vector3 angles = Game.obj ("Control 05 screen/Control 05 robot").transform.localEulerAngles;
+		while (angles.z > 360) {
+			angles.z -= 360;
 		}
-		while (vv.z < 0) {
-			vv.z += 360;
+		while (angles.z < 0) {
+			angles.z += 360;
 		}
-		Game.obj ("Control 05 screen/Control 05 robot").transform.localEulerAngles = vv;
+		Game.obj ("Control 05 screen/Control 05 robot").transform.localEulerAngles = angles;
 	}
 
 	IEnumerator AutoLeft ()
@@ -160,14 +160,14 @@ public class DemoMapScreen2 : MonoBehaviour
 	
 		AutoControlFlow = 0;
 
-		Vector3 vv = Game.obj ("Control 05 screen/Control 05 robot").transform.localEulerAngles;
-		while (vv.z > 360) {
-			vv.z -= 360;
+		Vector3 angles = Game.obj ("Control 05 screen/Control 05 robot").transform.localEulerAngles;
+		while (angles.z > 360) {
+			angles.z -= 360;
 		}
-		while (vv.z < 0) {
-			vv.z += 360;
+		while (angles.z < 0) {
+			angles.z += 360;
 		}
-		Game.obj ("Control 05 screen/Control 05 robot").transform.localEulerAngles = vv;
+		Game.obj ("Control 05 screen/Control 05 robot").transform.localEulerAngles = angles;
 	}
 
 	void RunForward (float time)

@@ -82,9 +82,9 @@ public class DemoMusicControl : MonoBehaviour
 		}
 	}
 	
-	void set_volume(float vv)
+	void set_volume(float vol)
 	{		
-		valume=vv;
+		valume=vol;
 		if(valume ==0.5f)
 		{
 			Game.obj("Music screen/music valume ball").transform.localPosition =new Vector3(0f,-185f,980f);		
@@ -136,8 +136,8 @@ public class DemoMusicControl : MonoBehaviour
 	
 	void CheckTouch() 
     {
-        string x = Game.get_touch();
-        if (x == "music icon 02")
+        string vTouch = Game.get_touch();
+        if (vTouch == "music icon 02")
         {
 			if( DemoVar.APP_BAD_VERSION == 1 )
 			{
@@ -146,12 +146,12 @@ public class DemoMusicControl : MonoBehaviour
 			start_play();
         	demo_send_command.send2( 0x33a0 |  SongAnimationCount );
         }
-        else if (x == "Music screen BackMenu")
+        else if (vTouch == "Music screen BackMenu")
         {
             DemoVar.ScreenStatus = 8;
             gameObject.AddComponent("DemoChangeScreen");
         }
-        else if( x == "music touch song list")
+        else if( vTouch == "music touch song list")
 		{
 			if( DemoVar.APP_BAD_VERSION == 1 )
 			{
@@ -185,8 +185,8 @@ public class DemoMusicControl : MonoBehaviour
 	
 	void CheckTouch2() 
     {
-        string x = Game.get_touch();
-        if (x == "music icon 02")
+        string vTouch = Game.get_touch();
+        if (vTouch == "music icon 02")
         {
 			if( DemoVar.APP_BAD_VERSION == 1 )
 			{
@@ -195,12 +195,12 @@ public class DemoMusicControl : MonoBehaviour
 			stop_play();
 			demo_send_command.send2(0x338a );
         }
-        else if (x == "Music screen BackMenu")
+        else if (vTouch == "Music screen BackMenu")
         {
             DemoVar.ScreenStatus = 8;
             gameObject.AddComponent("DemoChangeScreen");
         }
-        else if( x == "music icon 01")
+        else if( vTouch == "music icon 01")
         {
 			if( DemoVar.APP_BAD_VERSION == 1 )
 			{
@@ -212,7 +212,7 @@ public class DemoMusicControl : MonoBehaviour
         	demo_send_command.send2( 0x33a0 |  SongAnimationCount );
         }
 		
-        else if( x == "music icon 03")
+        else if( vTouch == "music icon 03")
         {
 			if( DemoVar.APP_BAD_VERSION == 1 )
 			{
@@ -223,7 +223,7 @@ public class DemoMusicControl : MonoBehaviour
             if (SongAnimationCount > 3) SongAnimationCount = 1;
         	demo_send_command.send2( 0x33a0 |  SongAnimationCount );
         }
-        else if( x == "music touch song list")
+        else if( vTouch == "music touch song list")
 		{
 			if( DemoVar.APP_BAD_VERSION == 1 )
 			{
@@ -255,18 +255,18 @@ public class DemoMusicControl : MonoBehaviour
 	
 	void CheckTouch3() 
     {
-		string x;
-        x = Game.get_touch();
-        if (x == "music list cancel btn" && Touch3_BeginTouch==x )
+		string vTouch;
+        vTouch = Game.get_touch();
+        if (vTouch == "music list cancel btn" && Touch3_BeginTouch==vTouch )
         {
 			Game.obj("Music screen/music list bg").transform.localPosition =new Vector3(2000f,0f,290f);
 			ExitListDelayTime =0.5f;
 			Touch3_BeginTouch = string.Empty;
 		}
-		x = Game.get_touch_began();
-        if (x == "music list cancel btn")
+		vTouch = Game.get_touch_began();
+        if (vTouch == "music list cancel btn")
         {
-        	Touch3_BeginTouch = x ;
+        	Touch3_BeginTouch = vTouch ;
 		}
 	}
 

@@ -11,7 +11,7 @@ public class DemoPullBarModeTouch : MonoBehaviour
 	int new_direction;
     float CheckCommandTime;
 	GameObject LeftObj,RightObj;
-	Vector3 v11,v12,v13,v21,v22,v23;
+	Vector3 LeftUp,LeftMiddle,LeftDown,RightUp,RightMiddle,RightDown;
 	DemoFaceControl vDemoFaceControl;
 	int NextScreenStatus;
 
@@ -33,21 +33,21 @@ public class DemoPullBarModeTouch : MonoBehaviour
         float scaling = 720f/1024f;
 		
 		float halfwidth = width*scaling/2;
-		float pullX =  -1f*halfwidth;float pullY=  1f*halfwidth;
+		float leftX =  -1f*halfwidth;float rightX=  1f*halfwidth;
 		
-		Game.obj("Control 04 screen/Control 04 pull1").transform.localPosition = new Vector3( pullX,-95f,997f);
-		Game.obj("Control 04 screen/Control 04 pull2").transform.localPosition = new Vector3( pullY,-95f,997f);
-		v11 = new Vector3( pullX,65f,989f);
-		v12 = new Vector3( pullX,-95f,989f);
-		v13 = new Vector3( pullX,-267f,989f);
-		v21 = new Vector3( pullY,65f,989f);
-		v22 = new Vector3( pullY,-95f,989f);
-		v23 = new Vector3( pullY,-267f,989f);
+		Game.obj("Control 04 screen/Control 04 pull1").transform.localPosition = new Vector3( leftX,-95f,997f);
+		Game.obj("Control 04 screen/Control 04 pull2").transform.localPosition = new Vector3( rightX,-95f,997f);
+		LeftUp = new Vector3( leftX,65f,989f);
+		LeftMiddle = new Vector3( leftX,-95f,989f);
+		LeftDown = new Vector3( leftX,-267f,989f);
+		RightUp = new Vector3( rightX,65f,989f);
+		RightMiddle = new Vector3( rightX,-95f,989f);
+		RightDown = new Vector3( rightX,-267f,989f);
 		
 		LeftObj = Game.obj("Control 04 screen/Control 04 left bar");
 		RightObj = Game.obj("Control 04 screen/Control 04 right bar");
-		LeftObj.transform.localPosition = v12;
-		RightObj.transform.localPosition = v22;
+		LeftObj.transform.localPosition = LeftMiddle;
+		RightObj.transform.localPosition = RightMiddle;
 		
 		vDemoFaceControl = Game.obj("FaceControl").GetComponent<DemoFaceControl>();
 		vDemoFaceControl.FaceInit();
@@ -124,17 +124,17 @@ public class DemoPullBarModeTouch : MonoBehaviour
                 {
                     if( ray.origin.y > -15f)
                     {
-                        LeftObj.transform.localPosition = v11;
+                        LeftObj.transform.localPosition = LeftUp;
                         left_status = 1;
                     }
                     else if( ray.origin.y < -150f)
                     {
-                        LeftObj.transform.localPosition = v13;
+                        LeftObj.transform.localPosition = LeftDown;
                         left_status = -1;
                     }
                     else
                     {
-                        LeftObj.transform.localPosition = v12;
+                        LeftObj.transform.localPosition = LeftMiddle;
                         left_status = 0;
                     }
                 }
@@ -142,17 +142,17 @@ public class DemoPullBarModeTouch : MonoBehaviour
                 {
                     if( ray.origin.y > -15f)
                     {
-                        RightObj.transform.localPosition = v21;
+                        RightObj.transform.localPosition = RightUp;
                         right_status = 1;
                     }
                     else if( ray.origin.y < -150f)
                     {
-                        RightObj.transform.localPosition = v23;
+                        RightObj.transform.localPosition = RightDown;
                         right_status = -1;
                     }
                     else
                     {
-                        RightObj.transform.localPosition = v22;
+                        RightObj.transform.localPosition = RightMiddle;
                         right_status = 0;
                     }
                 }
@@ -161,7 +161,7 @@ public class DemoPullBarModeTouch : MonoBehaviour
             {
                 if (touched == true && record_touch_num == i )
                 {
-                    LeftObj.transform.localPosition = v12;
+                    LeftObj.transform.localPosition = LeftMiddle;
                     touched = false;
                     left_status = 0;
 
@@ -170,7 +170,7 @@ public class DemoPullBarModeTouch : MonoBehaviour
                 }
                 else if (touched2 == true && record_touch_num2 == i)
                 {
-                    RightObj.transform.localPosition = v22;
+                    RightObj.transform.localPosition = RightMiddle;
                     touched2 = false;
                     right_status = 0;
 
@@ -182,36 +182,36 @@ public class DemoPullBarModeTouch : MonoBehaviour
                 RaycastHit hit;
                 if (Physics.Raycast(ray, out hit) == true)
                 {
-                    string x = hit.collider.name;
-                    if (x == "Control 04 icon left" )
+                    string vTouch = hit.collider.name;
+                    if (vTouch == "Control 04 icon left" )
                     {
                         flow=99;NextScreenStatus=5;
                         return;
                     }
-                    else if (x == "Control 04 icon right" )
+                    else if (vTouch == "Control 04 icon right" )
                     {
                         flow=99;NextScreenStatus=6;
                     }
-                    else if (x == "Control 04 icon 01")
+                    else if (vTouch == "Control 04 icon 01")
                     {
                         flow=99;NextScreenStatus=0;
                     }
-                    else if (x == "Control 04 icon 02")
+                    else if (vTouch == "Control 04 icon 02")
                     {
                         flow=99;NextScreenStatus=1;
                         return;
                     }
-                    else if (x == "Control 04 icon 03")
+                    else if (vTouch == "Control 04 icon 03")
                     {
                         flow=99;NextScreenStatus=2;
                         return;
                     }
-                    else if (x == "Control 04 icon 04")
+                    else if (vTouch == "Control 04 icon 04")
                     {
                         flow=99;NextScreenStatus=3;
                         return;
                     }
-                    else if (x == "Control 04 icon 05")
+                    else if (vTouch == "Control 04 icon 05")
                     {
                         flow=99;NextScreenStatus=4;
                         return;
@@ -223,13 +223,13 @@ public class DemoPullBarModeTouch : MonoBehaviour
         {
             if (touched == true)
             {
-                LeftObj.transform.localPosition = v12;
+                LeftObj.transform.localPosition = LeftMiddle;
                 touched = false;
                 left_status = 0;
             }
             if (touched2 == true)
             {
-                RightObj.transform.localPosition = v22;
+                RightObj.transform.localPosition = RightMiddle;
                 touched2 = false;
                 right_status = 0;
             }

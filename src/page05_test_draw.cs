@@ -153,14 +153,14 @@ public static int flow = 0;
 		}
 
 	}
-	void test_draw(Vector3 vv)
+	void test_draw(Vector3 pos)
 	{
 		line.SetVertexCount(1+line_cnt);
-		line.SetPosition(line_cnt,vv);
+		line.SetPosition(line_cnt,pos);
 		line_cnt++;
 
 
-		record_xy.Add(vv);
+		record_xy.Add(pos);
 		if(first_record==false)
 		{
 			line.SetVertexCount(1+line_cnt);
@@ -168,7 +168,7 @@ public static int flow = 0;
 			line_cnt++;
 
 			line.SetVertexCount(1+line_cnt);
-			line.SetPosition(line_cnt,vv);
+			line.SetPosition(line_cnt,pos);
 			line_cnt++;
 
 		}
