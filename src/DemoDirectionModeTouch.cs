@@ -884,8 +884,7 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 	
 	private void ReadRecordData()
 	{
-		int RecordFlag = 0;
-		RecordFlag = DataInMemory.LoadInt("RecordFlag01");
+		int RecordFlag = DataInMemory.LoadInt("RecordFlag01");
 		if( RecordFlag == 1 )
 		{
 			bool check = CheckFileExists.CheckFile(DataInMemory.LoadString("RecordPath01"));
@@ -1034,11 +1033,8 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 				case 1:
 					if( !DemoVar.DEBUG_MODE && DemoVar.APP_BAD_VERSION == 0 )
 					{
-						float x = 0;
-						float y = 0;
-						
-						x = plugins.GX - record_first_x;
-						y = plugins.GY - record_first_y;
+						float x = plugins.GX - record_first_x;
+						float y = plugins.GY - record_first_y;
 						
 						if( x > Gsensor_Value_range ) x = Gsensor_Value_range;
 						if( x < -Gsensor_Value_range ) x = -Gsensor_Value_range;
@@ -1137,11 +1133,9 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 		int current_number = 0;
 		float dist = 0f;
 		float dist2 = 0f;
-		float f=0;
 		for ( int i=0; i<17; i++ )
 		{
-			f = Vector3.Distance ( new Vector3( location_tab[i], bar_pos.y, bar_pos.z ), bar_pos );
-			dist = Mathf.Abs( f );
+			dist = Mathf.Abs( Vector3.Distance ( new Vector3( location_tab[i], bar_pos.y, bar_pos.z ), bar_pos ) );
 			if( i <= 0 )
 			{
 				current_number = i;
@@ -1160,8 +1154,6 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 		Game.obj ( "Control 01 screen/Control 01 range btn" ).transform.localPosition = new Vector3( location_tab[current_number], -308f, 990f);
 		
 		DataInMemory.SaveInt ( "DirectionBarLocation", current_number );
-		
-		int tmp = DataInMemory.LoadInt ( "DirectionBarLocation" );
 		
 		switch ( current_number )
 		{

@@ -29,7 +29,6 @@ public class DemoFaceControl : MonoBehaviour {
 
 		sound_face =  GameObject.Find("sound/sound face01").audio;
 		disable_all();
-		face_status = 0;
 		face_status = 1;
 		ChangeCenterFace(face_status) ;
 		v2d.SetAlpha(face01,1f);
@@ -233,7 +232,6 @@ public class DemoFaceControl : MonoBehaviour {
 								vPlayWavFromDevice = Game.obj("Main Camera").GetComponent<PlayWavFromDevice>();
 								vPlayWavFromDevice.InitAndPlay(pathname);
 						}else{
-						vPlayWavFromDevice = Game.obj("Main Camera").GetComponent<PlayWavFromDevice>();
 								vPlayWavFromDevice.InitAndPlay(pathname);
 						}
 			}

@@ -7,8 +7,7 @@ public class DemoInitBackKeyLocation : MonoBehaviour {
 	
 		float screen_width = DemoVar.OrthographicSize  * 2f * ((float)Screen.width / Screen.height);	
 		
-		float x = -(screen_width/2f) ;
-		x = x + 50f ;
+		float x = -(screen_width/2f) + 50f ;
 
 		Game. obj("Control 01 screen/Control 01 BackMenu").transform.localPosition = new Vector3(x+40f,325f,900f);
 		Game. obj("Control 05 screen/Control 05 BackMenu").transform.localPosition = new Vector3(x+40f,325f,900f);

@@ -255,8 +255,7 @@ public class DemoMusicControl : MonoBehaviour
 	
 	void CheckTouch3() 
     {
-		string vTouch;
-        vTouch = Game.get_touch();
+		string vTouch = Game.get_touch();
         if (vTouch == "music list cancel btn" && Touch3_BeginTouch==vTouch )
         {
 			Game.obj("Music screen/music list bg").transform.localPosition =new Vector3(2000f,0f,290f);

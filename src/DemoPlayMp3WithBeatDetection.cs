@@ -73,8 +73,7 @@ public class DemoPlayMp3WithBeatDetection : MonoBehaviour
 		Game.obj("Music screen/music load").transform.localPosition = new Vector3(0f,0f,0f);
 		Loading = true;
 		
-		string getPath;        
-		getPath = plugins.RandomGetPath2( num );
+		string getPath = plugins.RandomGetPath2( num );
 		if( getPath.Equals( string.Empty ) )
 		{
 			//---同 WWW 讀不到: 下一個 frame 再結束---//

@@ -447,7 +447,6 @@ public class DemoRecordScreen : MonoBehaviour
 		}
 		else
 		{
-			vPlayWavFromDevice = Game.obj("Main Camera").GetComponent<PlayWavFromDevice>();
 			vPlayWavFromDevice.InitAndPlay(file_path);
 		}
 	}

@@ -71,8 +71,7 @@ public static int flow = 0;
 
 				count_angle();
 
-				float robot_move_need_rotate_angle =  robot_angle - this.gameObject.transform.localEulerAngles.z;
-				float move_angle = robot_move_need_rotate_angle;
+				float move_angle =  robot_angle - this.gameObject.transform.localEulerAngles.z;
 				while(move_angle>360)
 					move_angle-=360;
 				while(move_angle<-360)
@@ -251,7 +250,6 @@ public static int flow = 0;
 			SendCMD = 0x6645;  //run turn left
 
 		}
-		float time2 = time + StartTime/3;
 	
 		yield return new WaitForSeconds(0.01f);
 
