@@ -1133,7 +1133,7 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 		int current_number = 0;
 		float dist = 0f;
 		float dist2 = 0f;
-		for ( int i=0; i<17; i++ )
+		for ( int i=0; i<location_tab.Length; i++ )
 		{
 			dist = Mathf.Abs( Vector3.Distance ( new Vector3( location_tab[i], bar_pos.y, bar_pos.z ), bar_pos ) );
 			if( i <= 0 )

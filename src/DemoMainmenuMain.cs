@@ -112,7 +112,7 @@ public class DemoMainmenuMain : MonoBehaviour
 
 	void UpdateIcon (int cnt)
 	{
-		for (int i = 0; i < 8; i++) {
+		for (int i = 0; i < frame_array.Length; i++) {
 			v2d.SetScale (frame_array [i], new Vector3 (200, 200, 200));
 		}
 

@@ -93,7 +93,7 @@ public class DemoRecordScreen : MonoBehaviour
 			if(RecordAnimation_time >= 0.150f) {
 				RecordAnimation_time = 0.0f;
 				v2d.ChangeSp(BTN_record, RecordAnimationTab[RecordAnimation_cnt++]);
-				RecordAnimation_cnt %= 9;
+				RecordAnimation_cnt %= RecordAnimationTab.Length;
 			}
 		}
 
@@ -728,7 +728,7 @@ public class DemoRecordScreen : MonoBehaviour
 				AnimationTime = 0.0f;
 				AnimationNextTime = UnityEngine.Random.Range(0.07f, 0.12f);
 				AnimationCnt++;
-				AnimationCnt %= 6;
+				AnimationCnt %= AnimationName.Length;
 				v2d.ChangeSp(bg2, AnimationName[AnimationCnt]);
 			}
 

@@ -178,7 +178,7 @@ public static int flow = 0;
 	}
 	void count_angle()
 	{
-		robot_angle = 270 - Mathf.Atan2(EndPoint.y-StartPoint.y,EndPoint.x-StartPoint.x)*180/3.1415927f;
+		robot_angle = 270 - Mathf.Atan2(EndPoint.y-StartPoint.y,EndPoint.x-StartPoint.x)*180/Mathf.PI;
 	}
 	void count_distance()
 	{
