@@ -1,4 +1,4 @@
-// Tests of the rules the jobs rest on, related cases grouped.
+// Tests of the rules the screens rest on, related cases grouped.
 using System;
 using System.Globalization;
 using System.IO;
@@ -73,7 +73,7 @@ public class CommandWordTests
 public class ScreenRuleTests
 {
 	const string Joystick = "down Control 01 screen/bg2 256 324\nmove 0 ";
-	const string ToDirection = App.Linked + "tap " + JobTests.Icon + "1\nwait 3\n";
+	const string ToDirection = App.Linked + "tap " + UserTests.Icon + "1\nwait 3\n";
 
 	[Fact]
 	public void JoystickCapsSpeedAtTheLimitAndBackwardTurnsAtTwo()
@@ -109,7 +109,7 @@ public class ScreenRuleTests
 			y += 70f * (float)Math.Sin(heading * Math.PI / 180);
 			path += string.Format(CultureInfo.InvariantCulture, "move 0 {0:F1} {1:F1}\n", x, y);
 		}
-		string o = App.Run(LastJobTests.ToRoute + path + "up 0\nwait 12\n");
+		string o = App.Run(LastUserTests.ToRoute + path + "up 0\nwait 12\n");
 		Assert.Equal(new[] { "0x6600", "0x6610", "0x6619", "0x6610", "0x661B", "0x6610", "0x6611", "0x6610", "0x6613", "0x6610", "0x6600" },
 			App.Changes(App.Robot(o).Where(c => c.StartsWith("0x66")).ToArray()));
 	}
@@ -118,17 +118,17 @@ public class ScreenRuleTests
 	public void RouteMergesPointsUnderTwentyApart()
 	{
 		string path = "down Control 05 screen/Control 05 map 300 100\n" + string.Concat(Enumerable.Range(1, 10).Select(i => "move 0 300 " + (100 + 5 * i) + "\n"));
-		string o = App.Run(LastJobTests.ToRoute + path + "up 0\nwait 5\n");
+		string o = App.Run(LastUserTests.ToRoute + path + "up 0\nwait 5\n");
 		Assert.Equal(2, o.Split('\n').Count(l => l.StartsWith("move_time")));
 	}
 
 	[Fact]
 	public void MenuSwipeNeedsMoreThan170AndWrapsAround()
 	{
-		string icon = JobTests.Icon;
+		string icon = UserTests.Icon;
 		string o = App.Run(App.Linked + "down " + icon + "1 512 384\nmove 0 352 384\nup 0\nwait 2\nshow Mainmenu screen/frame\n"
-			+ "down " + icon + "1 512 384\nmove 0 332 384\nup 0\nwait 2\n" + JobTests.Swipe(2, false) + JobTests.Swipe(1, false) + JobTests.Swipe(6, true)
-			+ "down " + icon + "1 512 384\nmove 0 612 384\nmove 0 512 384\nup 0\nwait 1\n" + JobTests.Swipe(1, true));
+			+ "down " + icon + "1 512 384\nmove 0 332 384\nup 0\nwait 2\n" + UserTests.Swipe(2, false) + UserTests.Swipe(1, false) + UserTests.Swipe(6, true)
+			+ "down " + icon + "1 512 384\nmove 0 612 384\nmove 0 512 384\nup 0\nwait 1\n" + UserTests.Swipe(1, true));
 		Assert.Contains("angles (0.0, 0.0, 0.0)", App.Shown(o, "Mainmenu screen/frame"));
 		// a drag that comes back to where it began leaves the wheel free to turn again
 		Assert.Equal(new[] { "0x5500", "0x6600", "0x5500", "0x8800", "0x5500", "0x6600" }, App.Changes(App.Robot(o).Where(c => c.EndsWith("00")).ToArray()));
@@ -137,7 +137,7 @@ public class ScreenRuleTests
 	[Fact]
 	public void TwoSongListHasABlankThirdRow()
 	{
-		string o = App.Run(MoreJobTests.ToMusic + "tap Music screen/music touch song list\npick 2\nwait 1\nshow Music screen/music list bg\npick 1\nwait 1\nshow Music screen/music list bg\n",
+		string o = App.Run(MoreUserTests.ToMusic + "tap Music screen/music touch song list\npick 2\nwait 1\nshow Music screen/music list bg\npick 1\nwait 1\nshow Music screen/music list bg\n",
 			new[] { "a.mp3", "b.mp3" });
 		Assert.Contains("position (0.0, -21.0, 290.0)", App.Shown(o, "Music screen/music list bg", 0));
 		Assert.Equal(new[] { "music volume 0.5", "music play 1 b.mp3" }, o.Split('\n').Where(l => l.StartsWith("music ")));
@@ -148,10 +148,10 @@ public class ScreenRuleTests
 	public void RecordSlotStates()
 	{
 		string folder = App.NewFolder();
-		string slot = JobTests.Slot + "4";
-		App.Run(JobTests.ToRecord + "tap " + slot + "\ntap Record screen/Record btn record\nwait 1\ntap Record screen/Record btn record\nwait 4.2\n", null, folder);
+		string slot = UserTests.Slot + "4";
+		App.Run(UserTests.ToRecord + "tap " + slot + "\ntap Record screen/Record btn record\nwait 1\ntap Record screen/Record btn record\nwait 4.2\n", null, folder);
 		// a slot with a voice: a tap plays it, shows delete, not record; a tap while it plays stops it
-		string o = App.Run(JobTests.ToRecord + "tap " + slot + "\nwait 0.1\nshow Record screen/Record btn del\nshow Record screen/Record btn record\nshow Main Camera\n"
+		string o = App.Run(UserTests.ToRecord + "tap " + slot + "\nwait 0.1\nshow Record screen/Record btn del\nshow Record screen/Record btn record\nshow Main Camera\n"
 			+ "tap " + slot + "\nshow " + slot + "\nshow Main Camera\n", null, folder);
 		Assert.DoesNotContain("10000", App.Shown(o, "Record screen/Record btn del"));
 		Assert.Contains("10000", App.Shown(o, "Record screen/Record btn record"));
@@ -164,7 +164,7 @@ public class ScreenRuleTests
 		Assert.Contains("sound RecordFace04 playing", App.Shown(o, "Main Camera"));
 		// its file gone: the slot is empty again
 		File.Delete(Path.Combine(folder, "data", "RecordFace04.wav"));
-		o = App.Run(JobTests.ToRecord + "show " + slot + "\ntap " + slot + "\nshow Record screen/Record btn record\n", null, folder);
+		o = App.Run(UserTests.ToRecord + "show " + slot + "\ntap " + slot + "\nshow Record screen/Record btn record\n", null, folder);
 		Assert.Contains("sprite recoder_btn_addvoice", App.Shown(o, slot));
 		Assert.DoesNotContain("10000", App.Shown(o, "Record screen/Record btn record"));
 	}

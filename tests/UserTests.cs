@@ -1,10 +1,10 @@
-// One test a job of the app (README's start program, on typed input), in the order of RUN.md.
+// One test for each thing the app does, run through the README's start program on typed input.
 using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class JobTests
+public class UserTests
 {
 	public const string Icon = "Mainmenu screen/frame/Mainmenu icon 0";
 
@@ -151,14 +151,14 @@ public class JobTests
 	}
 }
 
-public class MoreJobTests
+public class MoreUserTests
 {
-	const string Icon = JobTests.Icon;
+	const string Icon = UserTests.Icon;
 
 	[Fact]
 	public void FacesSendTheirCommandAndPlayTheirSoundOrTheSlotsVoice()
 	{
-		string o = App.Run(JobTests.ToRecord + "tap " + JobTests.Slot + "3\ntap Record screen/Record btn record\nwait 1\ntap Record screen/Record btn record\nwait 4.2\n"
+		string o = App.Run(UserTests.ToRecord + "tap " + UserTests.Slot + "3\ntap Record screen/Record btn record\nwait 1\ntap Record screen/Record btn record\nwait 4.2\n"
 			+ "tap Record screen/Record screen BackMenu\nwait 3\nscreen 0\nwait 3\n"
 			+ "tap FaceControl/face icon face01\nshow sound/sound face01\nshow FaceControl/face icon face01\n"
 			+ "tap FaceControl/face icon face03\nwait 0.1\nshow Main Camera\nshow FaceControl/face icon face01\nshow FaceControl/face icon face center\nwait 1\n");
@@ -181,7 +181,7 @@ public class MoreJobTests
 		Assert.Contains("position (-437.0, 354.0, 991.0)", App.Shown(o, "Sleep group/Sleep switch button", 1));
 	}
 
-	public static readonly string ToMusic = App.Linked + JobTests.Swipe(1, false) + JobTests.Swipe(6, false) + JobTests.Swipe(5, false) + "tap " + Icon + "4\nwait 1\n";
+	public static readonly string ToMusic = App.Linked + UserTests.Swipe(1, false) + UserTests.Swipe(6, false) + UserTests.Swipe(5, false) + "tap " + Icon + "4\nwait 1\n";
 
 	[Fact]
 	public void MusicPlaysPausesTurnsPicksAndSetsTheVolume()
@@ -218,7 +218,7 @@ public class MoreJobTests
 	[Fact]
 	public void DjPlaysThePickedSongAndWaitsWhenItsFileIsGone()
 	{
-		string o = App.Run(App.Linked + JobTests.Swipe(1, false) + "tap " + Icon + "6\nwait 3\n"
+		string o = App.Run(App.Linked + UserTests.Swipe(1, false) + "tap " + Icon + "6\nwait 3\n"
 			+ "tap Music screen/music touch song list\npick 1\nwait 1\nshow Dj Screen\n"
 			+ "tap Music screen/music touch song list\npick 2\nwait 1\nshow Dj Screen\nshow Music screen/music list bg\n"
 			+ "tap Music screen/music touch song list\npick 0\nwait 1\nshow Dj Screen\ntap Dj Screen/Dj Screen BackMenu\nwait 3\nshow Dj Screen\n",
@@ -239,10 +239,10 @@ public class MoreJobTests
 	}
 }
 
-public class LastJobTests
+public class LastUserTests
 {
-	const string Icon = JobTests.Icon;
-	public static readonly string ToRoute = App.Linked + JobTests.Swipe(1, true) + "tap " + Icon + "2\nwait 3\n";
+	const string Icon = UserTests.Icon;
+	public static readonly string ToRoute = App.Linked + UserTests.Swipe(1, true) + "tap " + Icon + "2\nwait 3\n";
 
 	[Fact]
 	public void RouteRobotFollowsTheDrawnPath()
@@ -318,7 +318,7 @@ public class LastJobTests
 	[Fact]
 	public void BeatDetectionModePlaysTheSongInTheApp()
 	{
-		string o = App.Run(MoreJobTests.ToMusic + "tap Music screen/music icon 02\nwait 0.5\nshow Music screen\ntap Music screen/music icon 03\nwait 0.5\nshow Music screen\n"
+		string o = App.Run(MoreUserTests.ToMusic + "tap Music screen/music icon 02\nwait 0.5\nshow Music screen\ntap Music screen/music icon 03\nwait 0.5\nshow Music screen\n"
 			+ "tap Music screen/music icon 02\nshow Music screen\n",
 			new[] { "a.mp3", "b.mp3" }, null, app => app.GetType("DemoMusicControl").GetField("BEAT_DETECTION_MODE").SetValue(null, true));
 		Assert.DoesNotContain("music play", o);
