@@ -376,8 +376,8 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 		float x2 = x - BtnLocation.x;
 		float y2 = y - BtnLocation.y;
 		
-		int x_value = 0;
 		int y_value = 0;
+		int x_value = 0;
 		int bt_usart_mode = 0x5500;
 		int direct_btn = 8;
 		int y_direct = 8;
@@ -385,13 +385,13 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 		y2 = y2 / 40f;
 		if( y2 < 0 )
 		{
-			x_value = (int)TouchDirectionDist / 40;
-			x_value = Mathf.Abs( x_value );
+			y_value = (int)TouchDirectionDist / 40;
+			y_value = Mathf.Abs( y_value );
 			
-			if( x_value == 0 ) y_direct = 8;
+			if( y_value == 0 ) y_direct = 8;
 			else y_direct = 9;
 			
-			switch ( x_value )
+			switch ( y_value )
 			{
 				case 0: bt_usart_mode |= 0; break;
 				case 1: bt_usart_mode |= 0x90; break;
@@ -405,12 +405,12 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 		}
 		else if( y2 > 0 )
 		{
-			x_value = (int)TouchDirectionDist / 40;
+			y_value = (int)TouchDirectionDist / 40;
 			
-			if( x_value == 0 ) y_direct = 8;
+			if( y_value == 0 ) y_direct = 8;
 			else y_direct = 7;
 			
-			switch ( x_value )
+			switch ( y_value )
 			{
 				case 0: bt_usart_mode |= 0; break;
 				case 1: bt_usart_mode |= 0x10; break;
@@ -423,18 +423,18 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 			}
 		}
 		
-		if( x_value != 0 )
+		if( y_value != 0 )
 		{
 			x2 = x2 / 40f;
 			if( x2 < 0 )
 			{
-				y_value = (int)x2;
-				y_value = Mathf.Abs( y_value );
+				x_value = (int)x2;
+				x_value = Mathf.Abs( x_value );
 				
-				if( y_value == 0 ) direct_btn = 8;
+				if( x_value == 0 ) direct_btn = 8;
 				else direct_btn = 7;
 				
-				switch ( y_value )
+				switch ( x_value )
 				{
 					case 0: bt_usart_mode |= 0; break;
 					case 1: { bt_usart_mode |= 1; direct_btn = 1; } break;
@@ -448,12 +448,12 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 			}
 			else if( x2 > 0 )
 			{
-				y_value = (int)x2;
+				x_value = (int)x2;
 				
-				if( y_value == 0 ) direct_btn = 8;
+				if( x_value == 0 ) direct_btn = 8;
 				else direct_btn = 9;
 				
-				switch ( y_value )
+				switch ( x_value )
 				{
 					case 0: bt_usart_mode |= 0; break;
 					case 1: { bt_usart_mode |= 9; direct_btn = 9; } break;
@@ -467,7 +467,7 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 			}
 		}
 		
-		if( y_value != 0 || x_value != 0 )
+		if( x_value != 0 || y_value != 0 )
 		{
 			int tmp_forward_back = ( bt_usart_mode & 0xFF) >> 4;
 		
@@ -507,7 +507,7 @@ public class DemoDirectionModeTouch : MonoBehaviour {
 			bt_usart_mode &= ~0xF0;
 			bt_usart_mode |= tmp_forward_back;
 			
-			if( y_value == 0 && y2 > 0 )
+			if( x_value == 0 && y2 > 0 )
 			{
 				bt_usart_mode |= 0x10;
 				y_direct = 7;

@@ -8,7 +8,7 @@ public class FadeOut : MonoBehaviour {
 	private float alpha;
 	private float fadeSpeed = 0.2f;
 	bool flag=true;
-	public static int next_screen_name ;
+	public static int next_screen_num ;
  	void Awake(){
 		flag = false;
 		fadeTexture = Game.get_sp("splash_bg");
@@ -46,12 +46,12 @@ public class FadeOut : MonoBehaviour {
 	IEnumerator  DelayToExit()
 	{
 		yield return new WaitForSeconds(0.2f);
-			Application.LoadLevel(next_screen_name);
+			Application.LoadLevel(next_screen_num);
 	}
 
 	
 	public void setScreenNum(int num){
-		next_screen_name = num;
+		next_screen_num = num;
 	}
 
 }

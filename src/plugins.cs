@@ -30,9 +30,9 @@ public class plugins
         JavaObject.Call("StartComWireLite");
     }
 
-    public static void write(int tab)
+    public static void write(int cmd)
     {
-        JavaObject.Call("write",tab);
+        JavaObject.Call("write",cmd);
     }
 
     public static void write_open_command()

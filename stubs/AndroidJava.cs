@@ -48,7 +48,7 @@ public class Phone : UnityEngine.AndroidJavaObject
 	public bool get_BT_connected() { return BtConnected; }
 	public void StartComWireLite() { }
 
-	public void write(int tab) { Console.WriteLine("robot 0x" + tab.ToString("X4")); }
+	public void write(int cmd) { Console.WriteLine("robot 0x" + cmd.ToString("X4")); }
 	public void write_open_command() { Console.WriteLine("robot open"); }
 
 	public void init_sensor() { }
